@@ -1,0 +1,6 @@
+namespace IXDELOR.ERV.Devices.Dtos
+{
+    public class GetDevicesInput
+    {
+    }
+}

@@ -1,0 +1,37 @@
+using Abp.Application.Services.Dto;
+using Abp.AutoMapper;
+using IXDELOR.ERV.Localization.SourceFiles;
+using System.ComponentModel.DataAnnotations;
+
+namespace IXDELOR.ERV.Events.Dtos
+{
+    using ERV = IXDELOR.ERV.Localization.SourceFiles.ERV;
+
+    /// <summary>
+    /// Maps to Event for create and update, and from EventDto to prefill an edit form.
+    /// </summary>
+    [AutoMapTo(typeof(Event))]
+    [AutoMapFrom(typeof(EventDto))]
+    public class CreateUpdateEventInput : EntityDto
+    {
+        /// <summary>
+        /// Name is required and at most 30 characters; uniqueness is checked in the service.
+        /// </summary>
+        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_RequiredField))]
+        [MaxLength(30, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_MaxString))]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Required on a non-nullable int never fails, since a missing value arrives as 0.
+        /// </summary>
+        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_RequiredField))]
+        public int BeginningAttendanceStatusId { get; set; }
+
+        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_RequiredField))]
+        public int EndingAttendanceStatusId { get; set; }
+
+        public bool IsMain { get; set; }
+
+        public bool IsCalculatedInWorkingTime { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace IXDELOR.ERV.Reports.Dtos
+{
+    public class GetMonthlySummaryReportsInput
+    {
+        public DateTime Date { get; set; }
+    }
+}

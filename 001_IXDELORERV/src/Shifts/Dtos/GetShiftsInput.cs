@@ -1,0 +1,16 @@
+namespace IXDELOR.ERV.Shifts.Dtos
+{
+    /// <summary>
+    /// This class has no properties, but is needed for sorting shift list function, which uses ERVAppServiceBase.
+    /// </summary>
+    public class GetShiftsInput
+    {
+        /// <summary>
+        /// Kept with no properties so the list function has an input type.
+        /// </summary>
+        public GetShiftsInput()
+        {
+
+        }
+    }
+}
