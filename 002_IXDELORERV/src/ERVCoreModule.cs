@@ -3,6 +3,7 @@ using Abp.Reflection.Extensions;
 using Abp.Timing;
 using Abp.Zero;
 using Abp.Zero.Configuration;
+using IXDELOR.ERV.Authorization;
 using IXDELOR.ERV.Authorization.Roles;
 using IXDELOR.ERV.Authorization.Users;
 using IXDELOR.ERV.Configuration;
@@ -38,6 +39,7 @@ namespace IXDELOR.ERV
 
             Configuration.Settings.Providers.Add<AppSettingProvider>();
             Configuration.Features.Providers.Add<AppFeatureProvider>();
+            Configuration.Authorization.Providers.Add<ERVAuthorizationProvider>();
         }
 
         public override void Initialize()

@@ -41,7 +41,7 @@ namespace IXDELOR.ERV.Web.Controllers
         {
             // New devices always start as this model. The status slots and their defaults below
             // come from it.
-            var deviceModel = DeviceModel.ZkTeco;
+            var deviceModel = DeviceModel.ZKTeco;
 
             var attendanceStatuses = _attendanceStatusAppService.GetAttendanceStatuses(new GetAttendanceStatusesInput());
 

@@ -1,0 +1,7 @@
+namespace IXDELOR.ERV.Configuration
+{
+    public static class AppSettingNames
+    {
+        public const string UiTheme = "App.UiTheme";
+    }
+}
