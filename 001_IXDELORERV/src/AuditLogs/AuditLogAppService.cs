@@ -91,7 +91,7 @@ namespace IXDELOR.ERV.AuditLogs
             // Only ExecutionTime has a property name; any other column leaves the name empty.
             switch (input.OrderColumn)
             {
-                case UserActionSearchOrderColumn.ExecutionTime:
+                case UserActionSearchOrderColumn.Date:
                     orderPropertyName = nameof(AuditLog.ExecutionTime);
                     break;
                 default:

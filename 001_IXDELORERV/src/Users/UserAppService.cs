@@ -47,7 +47,7 @@ namespace IXDELOR.ERV.Users
             LocalizationSourceName = "ERV";
         }
 
-        public override async Task<UserDto> Create(CreateUpdateUserDto input)
+        public override async Task<UserDto> CreateAsync(CreateUpdateUserDto input)
         {
             CheckCreatePermission();
 
@@ -85,7 +85,7 @@ namespace IXDELOR.ERV.Users
 
             return MapToEntityDto(user);
         }
-        public override async Task<UserDto> Update(CreateUpdateUserDto input)
+        public override async Task<UserDto> UpdateAsync(CreateUpdateUserDto input)
         {
             CheckUpdatePermission();
 
@@ -146,11 +146,11 @@ namespace IXDELOR.ERV.Users
 
             }
 
-            return await Get(input);
+            return await GetAsync(input);
         }
 
 
-        public override async Task Delete(EntityDto<long> input)
+        public override async Task DeleteAsync(EntityDto<long> input)
         {
             CheckDeletePermission();
 
@@ -179,7 +179,8 @@ namespace IXDELOR.ERV.Users
 
         protected override UserDto MapToEntityDto(User user)
         {
-            var roles = _roleManager.Roles.Where(r => user.Roles.Any(ur => ur.RoleId == r.Id)).Select(r => r.NormalizedName);
+            var roleIds = user.Roles.Select(ur => ur.RoleId).ToList();
+            var roles = _roleManager.Roles.Where(r => roleIds.Contains(r.Id)).Select(r => r.NormalizedName);
 
             var userDto = base.MapToEntityDto(user);
             userDto.RoleNames = roles.ToArray();

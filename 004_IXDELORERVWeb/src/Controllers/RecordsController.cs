@@ -1,6 +1,5 @@
 using Abp.AspNetCore.Mvc.Authorization;
 using IXDELOR.ERV.Controllers;
-using IXDELOR.ERV.Helpers;
 using IXDELOR.ERV.Records;
 using IXDELOR.ERV.Records.Dtos;
 using IXDELOR.ERV.Web.Extensions;

@@ -27,7 +27,7 @@ namespace IXDELOR.ERV.Web.Controllers
         {
             // Default paging and sorting input; the list holds only what that default page
             // returns.
-            var output = await _roleAppService.GetAll(new Abp.Application.Services.Dto.PagedAndSortedResultRequestDto());
+            var output = await _roleAppService.GetAllAsync(new Abp.Application.Services.Dto.PagedAndSortedResultRequestDto());
 
             var roles = output.Items; //Role DTOs
             // Every permission is loaded so the view can show the full set next to each role's
@@ -44,7 +44,7 @@ namespace IXDELOR.ERV.Web.Controllers
 
         public async Task<ActionResult> EditRoleModal(int roleId)
         {
-            var role = await _roleAppService.Get(new Abp.Application.Services.Dto.EntityDto(roleId)); //Role DTO
+            var role = await _roleAppService.GetAsync(new Abp.Application.Services.Dto.EntityDto(roleId)); //Role DTO
             var permissions = (await _roleAppService.GetAllPermissions()).Items; //Permission DTOs
 
             var model = new EditRoleModalViewModel

@@ -80,7 +80,7 @@ namespace IXDELOR.ERV.Web.Controllers
             model.SetUserRoleNamesFromCheckboxItems();
             model.SetUserRoleDepartmentsFromCheckboxItems();
 
-            await _userAppService.Create(model.User);
+            await _userAppService.CreateAsync(model.User);
 
             this.SetSuccessMessage(L("Message_UserCreateSucces"));
 
@@ -89,7 +89,7 @@ namespace IXDELOR.ERV.Web.Controllers
 
         public async Task<IActionResult> Edit(long id)
         {
-            var user = await _userAppService.Get(new EntityDto<long>(id));
+            var user = await _userAppService.GetAsync(new EntityDto<long>(id));
             var userRoleDepartments = _userAppService.GetUserRoleDepartments(id);
 
             var model = new NewEditViewModel
@@ -114,7 +114,7 @@ namespace IXDELOR.ERV.Web.Controllers
             model.SetUserRoleNamesFromCheckboxItems();
             model.SetUserRoleDepartmentsFromCheckboxItems();
 
-            var result = await _userAppService.Update(model.User);
+            var result = await _userAppService.UpdateAsync(model.User);
             this.SetSuccessMessage(L("Message_DataUpdateSuccess"));
 
             return RedirectToAction("Index");
@@ -123,7 +123,7 @@ namespace IXDELOR.ERV.Web.Controllers
         [HttpPost]
         public async Task<IActionResult> Delete(long id)
         {
-            await _userAppService.Delete(new EntityDto<long>(id));
+            await _userAppService.DeleteAsync(new EntityDto<long>(id));
             this.SetSuccessMessage(L("Message_UserDeleteSuccess"));
 
             return RedirectToAction("Index");
@@ -149,7 +149,7 @@ namespace IXDELOR.ERV.Web.Controllers
         {
             var departments = _departmentAppService.GetDepartments(new GetDepartmentsInput());
             // Blocks on .Result because this method is synchronous.
-            var roles = _roleAppService.GetAll(new PagedResultRequestDto()).Result.Items.ToList();
+            var roles = _roleAppService.GetAllAsync(new PagedResultRequestDto()).Result.Items.ToList();
             
             model.RoleCheckboxItems = new List<RoleCheckboxItem>();
 

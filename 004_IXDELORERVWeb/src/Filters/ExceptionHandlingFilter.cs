@@ -12,6 +12,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
+using Microsoft.AspNetCore.Mvc.ViewFeatures.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace IXDELOR.ERV.Web.Filters
 {
@@ -62,7 +64,7 @@ namespace IXDELOR.ERV.Web.Filters
 
                 // The message is placed in this view's TempData as a Message object, unlike the
                 // controller extensions, which store JSON.
-                result.TempData = new TempDataDictionary(context.HttpContext, new SessionStateTempDataProvider());
+                result.TempData = new TempDataDictionary(context.HttpContext, new SessionStateTempDataProvider(context.HttpContext.RequestServices.GetRequiredService<TempDataSerializer>()));
                 result.TempData.Add(Message.TempDataName, message);
             }
 

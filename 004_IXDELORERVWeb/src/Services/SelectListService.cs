@@ -243,7 +243,7 @@ namespace IXDELOR.ERV.Web.Services
         {
             // Calls an async method and blocks on Result; it returns only the first page that a
             // default PagedResultRequestDto asks for.
-            var roles = _roleAppService.GetAll(new PagedResultRequestDto());
+            var roles = _roleAppService.GetAllAsync(new PagedResultRequestDto());
             // Items of that first page only; more roles than the default page size are not listed.
             return roles.Result.Items.ToList();
         }

@@ -13,7 +13,7 @@ namespace IXDELOR.ERV.ApplicationSettings.Dtos
 
         public string TranslatedName { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
         public string Value { get; set; }
     }
 }

@@ -16,8 +16,8 @@ namespace IXDELOR.ERV.AttendanceStatuses.Dtos
         /// The name is required and limited to 30 characters; error texts come from the
         /// localization resources.
         /// </summary>
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [MaxLength(30, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_MaxString")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [MaxLength(30, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_MaxString")]
         public string Name { get; set; }
     }
 }

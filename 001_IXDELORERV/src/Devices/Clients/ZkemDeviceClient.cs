@@ -2,7 +2,6 @@ using IXDELOR.ERV.Devices.Clients.Exceptions;
 using System;
 using System.Collections.Generic;
 using IXDELOR.ERV.Devices.Dtos;
-using IXDELOR.ERV.Model;
 using zkemkeeper;
 
 namespace IXDELOR.ERV.Devices.Clients

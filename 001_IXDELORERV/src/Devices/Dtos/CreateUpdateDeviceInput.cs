@@ -10,20 +10,20 @@ namespace IXDELOR.ERV.Devices.Dtos
     [AutoMapFrom(typeof(DeviceDto))]
     public class CreateUpdateDeviceInput : EntityDto
     {
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [Range(1, 999, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_MinMaxNumber")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Range(1, 999, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_MinMaxNumber")]
         public int Number { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [MaxLength(50, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_MaxString")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [MaxLength(50, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_MaxString")]
         public string Name { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [RegularExpression(@"^(?:[0-9]{1,3}\.){3}[0-9]{1,3}$", ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_IPAddress")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [RegularExpression(@"^(?:[0-9]{1,3}\.){3}[0-9]{1,3}$", ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_IPAddress")]
         public string IpAddress { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [Range(1, 65535, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_MinMaxNumber")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Range(1, 65535, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_MinMaxNumber")]
         public int Port { get; set; }
 
         public DeviceModel DeviceModel { get; set; }

@@ -9,10 +9,7 @@ namespace IXDELOR.ERV.Employees.Dtos
     [AutoMapTo(typeof(Employee))]
     public class UpdateEmployeesInput
     {
-        /// <summary>
-        /// The name differs from IsDeviceAdministrator on Employee.
-        /// </summary>
-        public bool DeviceAdministrator { get; set; }
+        public bool IsDeviceAdministrator { get; set; }
 
         /// <summary>
         /// The bools always carry a value: a missing one becomes false.

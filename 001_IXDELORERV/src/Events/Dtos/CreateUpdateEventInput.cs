@@ -17,17 +17,17 @@ namespace IXDELOR.ERV.Events.Dtos
         /// <summary>
         /// Name is required and at most 30 characters; uniqueness is checked in the service.
         /// </summary>
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_RequiredField))]
-        [MaxLength(30, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_MaxString))]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
+        [MaxLength(30, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_MaxString))]
         public string Name { get; set; }
 
         /// <summary>
         /// Required on a non-nullable int never fails, since a missing value arrives as 0.
         /// </summary>
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_RequiredField))]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
         public int BeginningAttendanceStatusId { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = nameof(ERV.Validation_RequiredField))]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
         public int EndingAttendanceStatusId { get; set; }
 
         public bool IsMain { get; set; }

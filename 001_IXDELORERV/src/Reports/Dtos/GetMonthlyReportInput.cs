@@ -6,11 +6,11 @@ namespace IXDELOR.ERV.Reports.Dtos
 {
     public class GetMonthlyReportInput
     {
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_WrongDateFormat")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_WrongDateFormat")]
         public DateTime Date { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
         public int EmployeeId { get; set; }
     }
 }

@@ -12,17 +12,17 @@ namespace IXDELOR.ERV.Reports.Dtos
         public List<int> EmployeeIds { get; set; }
         public List<int> DepartmentIds { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
         public DateTime BeginnningDate { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
         public DateTime EndingDate { get; set; }
 
         public void AddValidationErrors(CustomValidationContext context)
         {
             if(EmployeeIds == null && DepartmentIds == null)
             {
-                context.Results.Add(new ValidationResult(ERV.WorkingTimeReport_Validation_RequiredEmployeeOrDepartment, new[] { "EmployeeIds", "DepartmentIds" }));
+                context.Results.Add(new ValidationResult(Localization.SourceFiles.ERV.WorkingTimeReport_Validation_RequiredEmployeeOrDepartment, new[] { "EmployeeIds", "DepartmentIds" }));
             }
         }
     }

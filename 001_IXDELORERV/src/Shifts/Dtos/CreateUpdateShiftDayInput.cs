@@ -22,29 +22,29 @@ namespace IXDELOR.ERV.Shifts.Dtos
         /// <summary>
         /// Daily work starting time.
         /// </summary>
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV),
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_WrongDateFormat")]
         public DateTime? ShiftBeginningTime { get; set; }
         /// <summary>
         /// Daily work ending time.
         /// </summary>
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV),
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_WrongDateFormat")]
         public DateTime? ShiftEndingTime { get; set; }
         /// <summary>
         /// When employees can start recording entries.
         /// </summary>
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV),
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_WrongDateFormat")]
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_RequiredField")]
         public DateTime? RegistrationStartTime { get; set; }
         /// <summary>
         /// When employees must end recording entries.
         /// </summary>
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV),
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_WrongDateFormat")]
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_RequiredField")]
         public DateTime? RegistrationEndTime { get; set; }
         /// <summary>
@@ -63,7 +63,7 @@ namespace IXDELOR.ERV.Shifts.Dtos
         /// <summary>
         /// Time to take the early leaving time as overtime.
         /// </summary>
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV),
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_WrongDateFormat")]
         public DateTime? OvertimeBeforeShiftBeginningTime { get; set; }
         /// <summary>
@@ -74,7 +74,7 @@ namespace IXDELOR.ERV.Shifts.Dtos
         /// And if so is it recorded as overtime?
         ///Time to take the late leaving time as overtime.
         /// </summary>
-        [DataType(DataType.Text, ErrorMessageResourceType = typeof(ERV),
+        [DataType(DataType.Text, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_WrongDateFormat")]
         public DateTime? OvertimeAfterShiftEndingTime { get; set; }
         /// <summary>
@@ -95,13 +95,13 @@ namespace IXDELOR.ERV.Shifts.Dtos
             if (shiftType == ShiftType.Defined
                 && !ShiftBeginningTime.HasValue)
             {
-                context.Results.Add(new ValidationResult(ERV.Validation_RequiredField,
+                context.Results.Add(new ValidationResult(Localization.SourceFiles.ERV.Validation_RequiredField,
                     new string[] { "ShiftBeginningTime" }));
             }
             if (shiftType == ShiftType.Defined
                 && !ShiftEndingTime.HasValue)
             {
-                context.Results.Add(new ValidationResult(ERV.Validation_RequiredField,
+                context.Results.Add(new ValidationResult(Localization.SourceFiles.ERV.Validation_RequiredField,
                     new string[] { "ShiftEndingTime" }));
             }
         }

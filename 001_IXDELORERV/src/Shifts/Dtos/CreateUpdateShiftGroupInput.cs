@@ -17,7 +17,7 @@ namespace IXDELOR.ERV.Shifts.Dtos
         /// <summary>
         /// Shift group name. Required! Example: KY or WL etc.
         /// </summary>
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
            ErrorMessageResourceName = "Validation_RequiredField")]
         public string Name { get; set; }
 
@@ -30,7 +30,7 @@ namespace IXDELOR.ERV.Shifts.Dtos
         {
             if (ShiftIds == null || ShiftIds.Count == 0)
             {
-                context.Results.Add(new ValidationResult(ERV.ShiftGroup_Validation_ShiftsRequired, new string[] { "ShiftIds" }));
+                context.Results.Add(new ValidationResult(Localization.SourceFiles.ERV.ShiftGroup_Validation_ShiftsRequired, new string[] { "ShiftIds" }));
             }
         }
     }

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Abp.AutoMapper;
 using Abp.Application.Services.Dto;
-using IXDELOR.ERV.Common.Dtos;
 using IXDELOR.ERV.Localization.SourceFiles;
 using Abp.Runtime.Validation;
 namespace IXDELOR.ERV.Shifts.Dtos
@@ -24,9 +23,9 @@ namespace IXDELOR.ERV.Shifts.Dtos
         /// <summary>
         /// Shift name. Example: KY or WL etc.
         /// </summary>
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_RequiredField")]
-        [MaxLength(30, ErrorMessageResourceType = typeof(ERV),
+        [MaxLength(30, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_MaxString")]
         public string Name { get; set; }
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Abp.AutoMapper;
 using Abp.Application.Services.Dto;
-using IXDELOR.ERV.Common.Dtos;
 using IXDELOR.ERV.Localization.SourceFiles;
 
 namespace IXDELOR.ERV.Shifts.Dtos

@@ -9,10 +9,10 @@ namespace IXDELOR.ERV.Web.Models.Account
         /// Username or email is capped at 256 characters, and both limits use localized messages
         /// from ERV.
         /// </summary>
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "UsernameIsRequired")]
         [MaxLength(256,
-            ErrorMessageResourceType = typeof(ERV),
+            ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_MaxString")]
         public string UsernameOrEmailAddress { get; set; }
 
@@ -20,10 +20,10 @@ namespace IXDELOR.ERV.Web.Models.Account
         /// The password is capped at 32 characters on the login form.
         /// </summary>
         [DataType(DataType.Password)]
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "PasswordIsRequired")]
         [MaxLength(32,
-            ErrorMessageResourceType = typeof(ERV),
+            ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_MaxString")]
         public string Password { get; set; }
 

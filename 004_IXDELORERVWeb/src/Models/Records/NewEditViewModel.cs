@@ -11,7 +11,7 @@ namespace IXDELOR.ERV.Web.Models.Records
 
         public CreateUpdateRecordInput Record { get; set; }
 
-        [Required(ErrorMessageResourceType = typeof(ERV),
+        [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV),
             ErrorMessageResourceName = "Validation_RequiredField")]
         public DateTime? RecordTime { get; set; }
 

@@ -1,0 +1,9 @@
+namespace IXDELOR.ERV.Holidays.Dtos
+{
+    /// <summary>
+    /// Takes no filters; the listing returns every holiday.
+    /// </summary>
+    public class GetHolidaysInput
+    {
+    }
+}

@@ -1,0 +1,65 @@
+using System.Globalization;
+using Abp.AspNetCore;
+using Abp.Dependency;
+using IXDELOR.ERV.Identity;
+using IXDELOR.ERV.Web.Filters;
+using IXDELOR.ERV.Web.Services;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Localization;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace IXDELOR.ERV.Web.Startup
+{
+    public class Startup
+    {
+        public void ConfigureServices(IServiceCollection services)
+        {
+            services.AddControllersWithViews(options =>
+            {
+                options.Filters.Add<ActionHandlingFilter>();
+                options.Filters.Add<ExceptionHandlingFilter>();
+                options.Filters.Add(new Microsoft.AspNetCore.Mvc.AutoValidateAntiforgeryTokenAttribute());
+            });
+            services.AddAntiforgery(options => options.HeaderName = "X-XSRF-TOKEN");
+
+            // ExceptionHandlingFilter keeps its message in session-backed temp data.
+            services.AddDistributedMemoryCache();
+            services.AddSession();
+
+            IdentityRegistrar.Register(services);
+            services.AddTransient<ISelectListService, SelectListService>();
+
+            // Interceptors stay on, so a service called from a view or a worker still gets its unit
+            // of work.
+            services.AddAbpWithoutCreatingServiceProvider<ERVWebMvcModule>(
+                options => options.IocManager = IocManager.Instance,
+                removeConventionalInterceptors: false);
+        }
+
+        public void Configure(IApplicationBuilder app, IWebHostEnvironment env)
+        {
+            app.UseAbp();
+
+            app.UseExceptionHandler("/Error");
+            app.UseStatusCodePagesWithReExecute("/Error/NotFound");
+            app.UseStaticFiles();
+            app.UseSession();
+            app.UseRouting();
+            app.UseAuthentication();
+            // Croatian is the only language, whatever the browser asks for.
+            app.UseRequestLocalization(new RequestLocalizationOptions
+            {
+                DefaultRequestCulture = new RequestCulture("hr"),
+                SupportedCultures = new[] { new CultureInfo("hr") },
+                SupportedUICultures = new[] { new CultureInfo("hr") }
+            });
+            app.UseAuthorization();
+
+            app.UseEndpoints(endpoints =>
+            {
+                endpoints.MapControllerRoute("default", "{controller=Home}/{action=Index}/{id?}");
+            });
+        }
+    }
+}
