@@ -10,6 +10,7 @@ using Abp.Runtime.Session;
 using IXDELOR.ERV.Web.Startup;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
 using Xunit;
 
 namespace IXDELOR.ERV.Tests
@@ -30,7 +31,11 @@ namespace IXDELOR.ERV.Tests
 
         protected override void ConfigureWebHost(IWebHostBuilder builder)
         {
-            builder.UseSetting("ConnectionStrings:Default", $"Data Source={Path.Combine(DataFolder, "erv.db")}");
+            // Added after appsettings.json, so it wins over the site's own file.
+            builder.ConfigureAppConfiguration(configuration => configuration.AddInMemoryCollection(new Dictionary<string, string>
+            {
+                ["ConnectionStrings:Default"] = $"Data Source={Path.Combine(DataFolder, "erv.db")}"
+            }));
         }
 
         /// <summary>
