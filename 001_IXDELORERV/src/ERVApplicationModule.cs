@@ -1,3 +1,4 @@
+using System.Linq;
 using Abp.AutoMapper;
 using Abp.Modules;
 using Abp.Reflection.Extensions;
@@ -7,6 +8,8 @@ using IXDELOR.ERV.Authorization.Users;
 using IXDELOR.ERV.Devices.Workers;
 using IXDELOR.ERV.EntityFrameworkCore;
 using IXDELOR.ERV.Roles.Dto;
+using IXDELOR.ERV.Shifts;
+using IXDELOR.ERV.Shifts.Dtos;
 using IXDELOR.ERV.Users.Dto;
 
 namespace IXDELOR.ERV
@@ -29,6 +32,11 @@ namespace IXDELOR.ERV
                 config.CreateMap<CreateUpdateUserDto, User>()
                     .ForMember(u => u.Roles, o => o.Ignore())
                     .ForMember(u => u.UserRoleDepartments, o => o.Ignore());
+                // A shift group's shifts are its link rows: ids for the form, names for the list.
+                config.CreateMap<ShiftGroup, ShiftGroupDto>()
+                    .ForMember(d => d.ShiftIds, o => o.MapFrom(g => g.ShiftGroupShifts.Select(s => s.ShiftId)));
+                config.CreateMap<ShiftGroup, ShiftGroupListDto>()
+                    .ForMember(d => d.Shifts, o => o.MapFrom(g => string.Join(", ", g.ShiftGroupShifts.Select(s => s.Shift.Name))));
             });
         }
 

@@ -82,8 +82,9 @@ namespace IXDELOR.ERV.AttendanceStatuses
 
             var attendanceStatus = ObjectMapper.Map<AttendanceStatus>(input);
             // The id is taken from the database row, so the update applies only to a row that
-            // exists.
+            // exists; the number is kept too, as the input carries only the name.
             attendanceStatus.Id = dbAttendanceStatus.Id;
+            attendanceStatus.Number = dbAttendanceStatus.Number;
 
             Validate(attendanceStatus);
             _attendanceStatusRepository.Update(attendanceStatus);

@@ -92,7 +92,7 @@ namespace IXDELOR.ERV.Web.Controllers
         {
             _eventAppService.Delete(id);
 
-            this.SetSuccessMessage(L("Message_DepartmentDeleteSuccess"));
+            this.SetSuccessMessage(L("Message_EventDeleteSuccess"));
 
             return RedirectToAction(nameof(Index));
         }

@@ -75,7 +75,7 @@ namespace IXDELOR.ERV.Web.Mvc.Controllers
             // pages.
             var input = _shiftAppService.GetShiftGroup(new EntityDto { Id = id }).MapTo<CreateUpdateShiftGroupInput>();
             List<ShiftDto> shifts = _shiftAppService.GetShifts(new GetShiftsInput());
-            var model = new NewEditViewModel(input, shifts);
+            var model = new NewEditViewModel(input, shifts) { IsUpdate = true };
 
             return View(model);
         }
