@@ -45,20 +45,21 @@ namespace IXDELOR.ERV.AuditLogs
         public SearchUserActionOutput SearchUserActions(SearchUserActionInput input)
         {
             // Create and update entries count only when their parameters name a key field;
-            // employee deletes must mention DeviceId. Failed calls and anonymous calls are
-            // excluded.
+            // employee deletes must mention deviceId. The names are camelCase, as the audit log
+            // writes them, since SQLite compares them case-sensitively. Failed calls and anonymous
+            // calls are excluded.
             var auditLogsAsQueryable = _auditRepository.GetAll().Where(a =>
                 ((a.ServiceName.Contains("DevicesController") && 
-                    ((a.MethodName.Contains(UserActionAuditLogMethodNames.DeviceCreate) && a.Parameters.Contains("IpAddress"))
-                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.DeviceUpdate) && a.Parameters.Contains("IpAddress"))
+                    ((a.MethodName.Contains(UserActionAuditLogMethodNames.DeviceCreate) && a.Parameters.Contains("ipAddress"))
+                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.DeviceUpdate) && a.Parameters.Contains("ipAddress"))
                     || (a.MethodName.Contains(UserActionAuditLogMethodNames.DeviceDelete))))
                 || (a.ServiceName.Contains("EmployeesController") && 
-                    ((a.MethodName.Contains(UserActionAuditLogMethodNames.EmployeeCreate) && a.Parameters.Contains("NameAndSurname"))
-                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.EmployeeUpdate) && a.Parameters.Contains("NameAndSurname"))
-                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.EmployeeDelete) && a.Parameters.Contains("DeviceId"))))
+                    ((a.MethodName.Contains(UserActionAuditLogMethodNames.EmployeeCreate) && a.Parameters.Contains("nameAndSurname"))
+                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.EmployeeUpdate) && a.Parameters.Contains("nameAndSurname"))
+                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.EmployeeDelete) && a.Parameters.Contains("deviceId"))))
                 || (a.ServiceName.Contains("RecordsController") && 
-                    ((a.MethodName.Contains(UserActionAuditLogMethodNames.RecordCreate) && a.Parameters.Contains("EmployeeId"))
-                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.RecordUpdate) && a.Parameters.Contains("EmployeeId")))))
+                    ((a.MethodName.Contains(UserActionAuditLogMethodNames.RecordCreate) && a.Parameters.Contains("employeeId"))
+                    || (a.MethodName.Contains(UserActionAuditLogMethodNames.RecordUpdate) && a.Parameters.Contains("employeeId")))))
                 && string.IsNullOrEmpty(a.Exception)
                 && a.UserId.HasValue);
 
@@ -98,9 +99,12 @@ namespace IXDELOR.ERV.AuditLogs
                     break;
             }
 
+            // Ordering reflects over the entity, which EF Core cannot translate into SQL, so the
+            // filtered rows are ordered and paged in memory.
+            auditLogsAsQueryable = auditLogsAsQueryable.ToList().AsQueryable();
+
             if (input.IsOrderAscending)
             {
-                // Ordering reflects over the entity, so the provider cannot translate it into SQL.
                 auditLogsAsQueryable = auditLogsAsQueryable.OrderBy(a => a.GetType().GetProperty(orderPropertyName).GetValue(a));
             }
             else
