@@ -277,7 +277,7 @@ namespace IXDELOR.ERV.Tests
                 ["Draw"] = "7", ["Start"] = "0", ["Length"] = "10", ["Search.PageNumber"] = "0", ["Search.PageLength"] = "10",
                 ["Search.UserId"] = userId, ["Search.BeginningDate"] = from, ["Search.EndingDate"] = to
             });
-            return JObject.Parse(await response.Content.ReadAsStringAsync());
+            return (JObject)JObject.Parse(await response.Content.ReadAsStringAsync())["result"];
         }
 
         /// <summary>

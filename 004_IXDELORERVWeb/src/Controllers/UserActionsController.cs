@@ -5,7 +5,6 @@ using IXDELOR.ERV.Web.Models.DataTables;
 using IXDELOR.ERV.Web.Models.UserActions;
 using IXDELOR.ERV.Web.Utils;
 using Microsoft.AspNetCore.Mvc;
-using Newtonsoft.Json;
 
 namespace IXDELOR.ERV.Web.Controllers
 {
@@ -35,7 +34,7 @@ namespace IXDELOR.ERV.Web.Controllers
         /// replies that arrive out of order.
         /// </summary>
         [HttpPost]
-        public IActionResult Search(SearchViewModel model)
+        public JsonResult Search(SearchViewModel model)
         {
             var users = _auditLogAppService.SearchUserActions(model.Search);
             // Total and filtered counts both come from the service, so paging in the grid reflects
@@ -43,9 +42,8 @@ namespace IXDELOR.ERV.Web.Controllers
             var response = new DataTablesResponse(model.Draw, users.AllUserActionsCount, users.FilteredUserActionsCount, users.UserActions);
 
             // Uses localized serializer settings so values in the rows are formatted for the
-            // user's culture; these are Newtonsoft settings, which JsonResult (System.Text.Json)
-            // does not take, so the reply is serialized here.
-            return Content(JsonConvert.SerializeObject(response, new LocalizedJsonSerializerSettings()), "application/json");
+            // user's culture.
+            return new JsonResult(response, new LocalizedJsonSerializerSettings());
         }
     }
 }

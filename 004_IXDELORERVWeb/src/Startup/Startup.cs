@@ -20,7 +20,7 @@ namespace IXDELOR.ERV.Web.Startup
                 options.Filters.Add<ActionHandlingFilter>();
                 options.Filters.Add<ExceptionHandlingFilter>();
                 options.Filters.Add(new Microsoft.AspNetCore.Mvc.AutoValidateAntiforgeryTokenAttribute());
-            });
+            }).AddNewtonsoftJson(); // the controllers hand JsonResult Newtonsoft serializer settings
             services.AddAntiforgery(options => options.HeaderName = "X-XSRF-TOKEN");
 
             // ExceptionHandlingFilter keeps its message in session-backed temp data.
