@@ -166,8 +166,10 @@ namespace Abp.EntityFrameworkCore
                 return;
             }
 
+            // Only an empty value (a freshly mapped instance) is restored: a record's CreationTime
+            // is its punch time, which editing the record changes.
             var propertyEntry = entry.Property(propertyName);
-            if (propertyEntry.IsModified)
+            if (propertyEntry.IsModified && (propertyEntry.CurrentValue == null || propertyEntry.CurrentValue.Equals(default(DateTime))))
             {
                 propertyEntry.CurrentValue = propertyEntry.OriginalValue;
                 propertyEntry.IsModified = false;

@@ -77,6 +77,9 @@ namespace IXDELOR.ERV.Records
 
             if (!string.IsNullOrEmpty(input.OrderField))
             {
+                // Ordering by reflection cannot be translated to SQL, so the rows are sorted in
+                // memory.
+                records = records.ToList().AsQueryable();
                 if (input.OrderByDescending)
                 {
                     records = records.OrderByDescending(r => r.GetType().GetProperty(input.OrderField).GetValue(r));

@@ -6,6 +6,7 @@ using IXDELOR.ERV.Web.Extensions;
 using IXDELOR.ERV.Web.Models.Records;
 using IXDELOR.ERV.Web.Utils;
 using Microsoft.AspNetCore.Mvc;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,7 +35,7 @@ namespace IXDELOR.ERV.Web.Controllers
         /// Serves the DataTables grid; query string filters and paging come in, and the JSON result
         /// carries the page plus filtered and total counts.
         /// </summary>
-        public JsonResult Search()
+        public IActionResult Search()
         {
             var datatables = new DataTablesHelper(Request.Query);
             var filters = (IDictionary<string, object>)datatables.Model;
@@ -57,8 +58,10 @@ namespace IXDELOR.ERV.Web.Controllers
 
             datatables.InitializeResult(records.Records, records.FilteredRecordsCount, records.AllRecordsCount);
             
-            // Localized settings make dates and numbers in the JSON follow the current culture.
-            return new JsonResult(datatables, new LocalizedJsonSerializerSettings());
+            // Localized settings make dates and numbers in the JSON follow the current culture;
+            // they are Newtonsoft settings, which JsonResult (System.Text.Json) does not take, so
+            // the reply is serialized here.
+            return Content(JsonConvert.SerializeObject(datatables, new LocalizedJsonSerializerSettings()), "application/json");
         }
 
         public IActionResult New(int? employeeId, string date)

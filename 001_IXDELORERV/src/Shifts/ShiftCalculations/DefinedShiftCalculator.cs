@@ -103,7 +103,7 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
                     // minutes late.
                     if ((beginningTime - shiftBeginningTime).TotalMinutes > shiftDay.LateArrivalMinuteTolerance)
                     {
-                        SetLateArrival(result, beginningTime, shiftBeginningTime);
+                        SetLateArrival(result, shiftBeginningTime, beginningTime);
 
                         result.StartOfWork = beginningTime;
                     }
