@@ -1,15 +1,10 @@
 // Roles and Tenants pages: a partial opened in <dialog id="modal">, and forms saved as JSON to the
 // application services' HTTP API (data-url, data-method).
 erv.openDialog = function (url) {
-    fetch(url).then(function (response) {
-        return response.text().then(function (text) {
-            if (!response.ok) {
-                throw new Error(erv.errorText(text));
-            }
-            var dialog = document.getElementById('modal');
-            dialog.innerHTML = text;
-            dialog.showModal();
-        });
+    erv.send(url).then(function (html) {
+        var dialog = document.getElementById('modal');
+        dialog.innerHTML = html;
+        dialog.showModal();
     }).catch(erv.showError);
 };
 
@@ -31,21 +26,8 @@ erv.formBody = function (form) {
 
 // Reloads the page once saved; the error shows in the form's .field-error.
 erv.saveForm = function (form) {
-    fetch(form.dataset.url, {
-        method: form.dataset.method || 'POST',
-        headers: {
-            'Content-Type': 'application/json',
-            'X-Requested-With': 'XMLHttpRequest',
-            'X-XSRF-TOKEN': erv.token()
-        },
-        body: JSON.stringify(erv.formBody(form))
-    }).then(function (response) {
-        return response.text().then(function (text) {
-            if (!response.ok) {
-                throw new Error(erv.errorText(text));
-            }
-            location.reload();
-        });
+    erv.send(form.dataset.url, form.dataset.method || 'POST', erv.formBody(form)).then(function () {
+        location.reload();
     }).catch(function (error) {
         form.querySelector('.field-error').textContent = error.message;
     });

@@ -18,14 +18,9 @@
         query.set('order[0][dir]', state.dir);
         columns.forEach(function (name, i) { query.set('columns[' + i + '][data]', name); });
 
-        fetch('/Records/Search?' + query, { headers: { 'X-Requested-With': 'XMLHttpRequest' } })
-            .then(function (response) {
-                return response.text().then(function (text) {
-                    if (!response.ok) throw new Error(erv.errorText(text));
-                    return JSON.parse(text).result;
-                });
-            })
-            .then(function (reply) {
+        erv.request('/Records/Search?' + query)
+            .then(function (wrapped) {
+                var reply = wrapped.result;
                 if (reply.draw !== state.draw) return;
                 var body = table.tBodies[0];
                 body.innerHTML = '';

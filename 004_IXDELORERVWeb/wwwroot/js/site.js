@@ -4,24 +4,33 @@ var erv = {
         return document.getElementById('xsrf-token').value;
     },
 
-    // Posts a JSON body; resolves with the parsed reply, rejects with the error text.
-    post: function (url, body) {
-        return fetch(url, {
-            method: 'POST',
-            headers: {
-                'Content-Type': 'application/json',
-                'X-Requested-With': 'XMLHttpRequest',
-                'X-XSRF-TOKEN': erv.token()
-            },
-            body: JSON.stringify(body)
-        }).then(function (response) {
+    // Sends a request; resolves with the reply's text, rejects with the error text. A form body
+    // (FormData, URLSearchParams) goes as it is, any other body as JSON.
+    send: function (url, method, body) {
+        var headers = { 'X-Requested-With': 'XMLHttpRequest', 'X-XSRF-TOKEN': erv.token() };
+        if (body !== undefined && !(body instanceof FormData) && !(body instanceof URLSearchParams)) {
+            headers['Content-Type'] = 'application/json';
+            body = JSON.stringify(body);
+        }
+        return fetch(url, { method: method || 'GET', headers: headers, body: body }).then(function (response) {
             return response.text().then(function (text) {
-                if (response.ok) {
-                    return text ? JSON.parse(text) : null;
+                if (!response.ok) {
+                    throw new Error(erv.errorText(text));
                 }
-                throw new Error(erv.errorText(text));
+                return text;
             });
         });
+    },
+
+    // The same, with the JSON reply parsed (null when empty).
+    request: function (url, method, body) {
+        return erv.send(url, method, body).then(function (text) {
+            return text ? JSON.parse(text) : null;
+        });
+    },
+
+    post: function (url, body) {
+        return erv.request(url, 'POST', body);
     },
 
     // The message of an error page, or of an ABP JSON error reply.
