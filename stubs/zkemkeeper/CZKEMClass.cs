@@ -41,7 +41,7 @@ namespace zkemkeeper
         private List<StandInUser> _userBuffer;
         private int _userCursor;
         private StandInUser _lastReadUser;
-        private string _lastWrittenEnrollNumber;
+        private string _pendingCardNumber;
         private List<StandInRecord> _logBuffer;
         private int _logCursor;
 
@@ -75,7 +75,7 @@ namespace zkemkeeper
             _state = null;
             _userBuffer = null;
             _lastReadUser = null;
-            _lastWrittenEnrollNumber = null;
+            _pendingCardNumber = null;
             _logBuffer = null;
         }
 
@@ -160,12 +160,17 @@ namespace zkemkeeper
             return Connected;
         }
 
+        /// <summary>
+        /// Writes the user; a card set by SetStrCardNumber since the last write on this connection
+        /// goes to this user ("" and "0" clear the card), otherwise the user's card stays.
+        /// </summary>
         public bool SSR_SetUserInfo(int dwMachineNumber, string dwEnrollNumber, string Name, string Password,
             int Privilege, bool Enabled)
         {
-            _lastWrittenEnrollNumber = null;
+            var card = _pendingCardNumber;
+            _pendingCardNumber = null;
             if (!IsEnrollNumber(dwEnrollNumber)) return false;
-            var done = Change(s =>
+            return Change(s =>
             {
                 var user = s.Users.FirstOrDefault(u => u.EnrollNumber == dwEnrollNumber);
                 if (user == null) s.Users.Add(user = new StandInUser { EnrollNumber = dwEnrollNumber });
@@ -173,28 +178,17 @@ namespace zkemkeeper
                 user.Password = Password ?? "";
                 user.Privilege = Privilege;
                 user.Enabled = Enabled;
+                if (card != null) user.CardNumber = card == "0" ? "" : card;
                 return true;
             });
-            if (done) _lastWrittenEnrollNumber = dwEnrollNumber;
-            return done;
         }
 
-        /// <summary>
-        /// Sets the card of the user last written by a successful SSR_SetUserInfo on this connection
-        /// (false when there is none). "", null and "0" clear the card.
-        /// </summary>
+        /// <summary>Keeps the card for the user that the next SSR_SetUserInfo writes.</summary>
         public bool SetStrCardNumber(string ACardNumber)
         {
-            var enrollNumber = _lastWrittenEnrollNumber;
-            if (enrollNumber == null) return false;
-            var card = (ACardNumber ?? "").Trim();
-            return Change(s =>
-            {
-                var user = s.Users.FirstOrDefault(u => u.EnrollNumber == enrollNumber);
-                if (user == null) return false;
-                user.CardNumber = card == "0" ? "" : card;
-                return true;
-            });
+            if (!Connected) return false;
+            _pendingCardNumber = (ACardNumber ?? "").Trim();
+            return true;
         }
 
         /// <summary>Backup number 12 deletes the user with all templates; 0-9 delete that finger.</summary>

@@ -57,6 +57,8 @@ namespace IXDELOR.ERV.Tests
                 Assert.DoesNotContain("Eva Prodavac", search);
                 var refused = await user.Http.GetAsync("/Users");
                 Assert.StartsWith("/Account/AccessDenied", refused.Headers.Location.PathAndQuery);
+                Assert.Contains("Pristup odbijen", await user.GetPage(refused.Headers.Location.PathAndQuery));
+                Assert.DoesNotContain("Search.UserId", await user.GetPage("/UserActions"));
 
                 var id = _site.AsAdmin(() => _site.Resolve<IRepository<User, long>>().Single(u => u.UserName == "korisnik901").Id);
                 fields = UserFields(await admin.GetPage($"/Users/Edit/{id}"), roleId, other);
@@ -71,6 +73,11 @@ namespace IXDELOR.ERV.Tests
                 var deleted = await admin.PostForm("/Users", $"/Users/Delete/{id}", new Dictionary<string, string>());
                 Assert.Equal(HttpStatusCode.Redirect, deleted.StatusCode);
                 Assert.DoesNotContain("korisnik901", await admin.GetPage("/Users"));
+
+                var adminRefused = await admin.PostForm("/Users", "/Users/Delete/1", new Dictionary<string, string>());
+                Assert.Equal("/Users", adminRefused.Headers.Location.OriginalString);
+                Assert.Contains("Korisnika admin nije moguće obrisati.", WebUtility.HtmlDecode(await admin.GetPage("/Users")));
+                await _site.SignedInClient();
             }
             finally
             {
@@ -141,6 +148,22 @@ namespace IXDELOR.ERV.Tests
             {
                 await DeleteRole(id);
             }
+        }
+
+        [Fact]
+        public async Task Api_serves_only_the_dialogs_and_errors_end_on_the_sites_pages()
+        {
+            var signedOut = _site.NewClient();
+            Assert.Equal(HttpStatusCode.NotFound, (await signedOut.Http.GetAsync("/api/services/app/Employee/GetEmployees")).StatusCode);
+            var unknown = await signedOut.Http.GetAsync("/nema-je");
+            Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
+            Assert.Contains("Stranica nije pronađena", WebUtility.HtmlDecode(await unknown.Content.ReadAsStringAsync()));
+
+            var admin = await _site.SignedInClient();
+            var blank = await Put(admin, "/Roles", "/api/services/app/Role/Update", "{\"id\":1,\"name\":\"\",\"displayName\":\"\",\"permissions\":[]}");
+            Assert.Equal(HttpStatusCode.BadRequest, blank.StatusCode);
+            var error = JObject.Parse(await blank.Content.ReadAsStringAsync())["error"];
+            Assert.Contains(error["validationErrors"], e => e["members"].Any(m => (string)m == "name"));
         }
 
         [Fact]

@@ -109,6 +109,7 @@ namespace IXDELOR.ERV.Tests
             var deviceId = AddDevice(port);
             var first = AddEmployee(605, "Marko Maric");
             var second = AddEmployee(606, "Iva Horvat");
+            _site.AsAdmin(() => _site.Resolve<IRepository<Employee>>().Get(first).DeviceCardNumber = "4711");
             var client = await _site.SignedInClient();
             var upload = await Read(await client.Http.PostAsync("/employees/selected/upload", Fields(("selectedEmployees[0].Id", first), ("selectedEmployees[1].Id", second))));
             Assert.Contains("Iva Horvat", upload);
@@ -122,6 +123,7 @@ namespace IXDELOR.ERV.Tests
             TestData.ChangeTerminal(_site, port, terminal =>
             {
                 Assert.Equal(new[] { "605", "606" }, terminal["Users"].Select(u => (string)u["EnrollNumber"]));
+                Assert.Equal(new[] { "4711", "" }, terminal["Users"].Select(u => (string)u["CardNumber"]));
                 ((JArray)terminal["Fingerprints"]).Add(JObject.FromObject(new { EnrollNumber = "605", FingerIndex = 6, Flag = 1, Template = "FINGER-605" }));
             });
 
@@ -137,6 +139,7 @@ namespace IXDELOR.ERV.Tests
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
             var back = await Search(client, 605);
             Assert.Equal("Marko Maric", (string)back["nameAndSurname"]);
+            Assert.Equal("4711", _site.AsAdmin(() => _site.Resolve<IRepository<Employee>>().Get((int)back["id"]).DeviceCardNumber));
             Assert.NotNull(await Search(client, 606));
             Assert.Equal("FINGER-605", _site.AsAdmin(() => _site.Resolve<IRepository<Fingerprint>>().Single(f => f.EmployeeId == (int)back["id"]).Template));
         }

@@ -74,6 +74,14 @@ namespace IXDELOR.ERV.Web.Controllers
             return RedirectToAction(nameof(Login));
         }
 
+        /// <summary>
+        /// Where the sign-in cookie sends a signed-in user whom a page refuses.
+        /// </summary>
+        public IActionResult AccessDenied()
+        {
+            return View();
+        }
+
         [AbpMvcAuthorize]
         public IActionResult Settings()
         {

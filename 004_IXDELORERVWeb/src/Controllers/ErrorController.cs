@@ -30,5 +30,14 @@ namespace IXDELOR.ERV.Web.Controllers
 
             return View("Error", new ErrorViewModel(_errorInfoBuilder.BuildForException(ex), ex));
         }
+
+        /// <summary>
+        /// The status code pages re-execute here for every address that has no page.
+        /// </summary>
+        [ActionName("NotFound")]
+        public ActionResult PageNotFound()
+        {
+            return View("NotFound");
+        }
     }
 }

@@ -120,11 +120,21 @@ namespace IXDELOR.ERV.Web.Controllers
             return RedirectToAction("Index");
         }
 
+        /// <summary>
+        /// A refused delete (the user admin) is shown on the list, which the form was posted from.
+        /// </summary>
         [HttpPost]
         public async Task<IActionResult> Delete(long id)
         {
-            await _userAppService.DeleteAsync(new EntityDto<long>(id));
-            this.SetSuccessMessage(L("Message_UserDeleteSuccess"));
+            try
+            {
+                await _userAppService.DeleteAsync(new EntityDto<long>(id));
+                this.SetSuccessMessage(L("Message_UserDeleteSuccess"));
+            }
+            catch (UserFriendlyException ex)
+            {
+                this.SetDangerMessage(ex.Message);
+            }
 
             return RedirectToAction("Index");
         }

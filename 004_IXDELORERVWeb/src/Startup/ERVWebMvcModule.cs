@@ -5,6 +5,8 @@ using Abp.Localization;
 using Abp.Modules;
 using Abp.Reflection.Extensions;
 using IXDELOR.ERV.EntityFrameworkCore;
+using IXDELOR.ERV.MultiTenancy;
+using IXDELOR.ERV.Roles;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.Configuration;
@@ -32,9 +34,11 @@ namespace IXDELOR.ERV.Web.Startup
 
             Configuration.Localization.Languages.Add(new LanguageInfo("hr", "Hrvatski", isDefault: true));
 
-            // The application services are also served as HTTP API under /api/services/app/.
+            // Only the services that the page scripts call (role and tenant dialogs) are also served
+            // as HTTP API under /api/services/app/; they check their own permissions.
             Configuration.Modules.AbpAspNetCore()
-                .CreateControllersForAppServices(typeof(ERVApplicationModule).GetAssembly());
+                .CreateControllersForAppServices(typeof(ERVApplicationModule).GetAssembly())
+                .Where(type => type == typeof(RoleAppService) || type == typeof(TenantAppService));
         }
 
         public override void Initialize()

@@ -2,7 +2,6 @@ using System.Globalization;
 using Abp.AspNetCore;
 using Abp.Dependency;
 using IXDELOR.ERV.Identity;
-using IXDELOR.ERV.Web.Filters;
 using IXDELOR.ERV.Web.Services;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -17,9 +16,11 @@ namespace IXDELOR.ERV.Web.Startup
         {
             services.AddControllersWithViews(options =>
             {
-                options.Filters.Add<ActionHandlingFilter>();
-                options.Filters.Add<ExceptionHandlingFilter>();
                 options.Filters.Add(new Microsoft.AspNetCore.Mvc.AutoValidateAntiforgeryTokenAttribute());
+                // Model binding's own messages in Croatian: an empty value for a field that can't be
+                // empty, and a value that can't be read.
+                options.ModelBindingMessageProvider.SetValueMustNotBeNullAccessor(_ => Localization.SourceFiles.ERV.Validation_RequiredField);
+                options.ModelBindingMessageProvider.SetAttemptedValueIsInvalidAccessor((_, _) => Localization.SourceFiles.ERV.Validation_InvalidValue);
             }).AddNewtonsoftJson(); // the controllers hand JsonResult Newtonsoft serializer settings
             services.AddAntiforgery(options => options.HeaderName = "X-XSRF-TOKEN");
 

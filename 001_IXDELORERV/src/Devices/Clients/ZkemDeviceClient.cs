@@ -327,14 +327,12 @@ namespace IXDELOR.ERV.Devices.Clients
                 int Privilege = user.IsDeviceAdministrator ? 3 : 0;
                 bool Enabled = true;
 
-                // success is cleared only when SSR_SetUserInfo and SetStrCardNumber both return
-                // false.
+                // The card set by SetStrCardNumber goes to the user that the next SSR_SetUserInfo
+                // writes, so it is set first; success is cleared when the user is not written.
+                SetStrCardNumber(CardNumber);
                 if (!SSR_SetUserInfo(Device.Number, dwEnrollNumber, Name, Password, Privilege, Enabled))
                 {
-                    if (!SetStrCardNumber(CardNumber))
-                    {
-                        success = false;
-                    }
+                    success = false;
                 }
             }
 

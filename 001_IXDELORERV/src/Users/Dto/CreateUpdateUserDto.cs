@@ -25,7 +25,7 @@ namespace IXDELOR.ERV.Users.Dto
         public string Surname { get; set; }
 
         [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
-        [EmailAddress]
+        [EmailAddress(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_EmailAddress")]
         [MaxLength(256, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_MaxString")]
         public string EmailAddress { get; set; }
 

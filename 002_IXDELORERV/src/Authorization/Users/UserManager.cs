@@ -22,6 +22,7 @@ namespace IXDELOR.ERV.Authorization.Users
             ILogger<UserManager<User>> logger)
             : base(store, optionsAccessor, passwordHasher, userValidators, passwordValidators, keyNormalizer, errors, services, logger)
         {
+            LocalizationSourceName = ERVConsts.LocalizationSourceName;
         }
     }
 }

@@ -40,6 +40,8 @@ namespace IXDELOR.ERV.Localization.SourceFiles
 
         public static string UsernameIsRequired => Get(nameof(UsernameIsRequired));
 
+        public static string Validation_EmailAddress => Get(nameof(Validation_EmailAddress));
+
         public static string Validation_IPAddress => Get(nameof(Validation_IPAddress));
 
         public static string Validation_MaxString => Get(nameof(Validation_MaxString));
@@ -49,6 +51,10 @@ namespace IXDELOR.ERV.Localization.SourceFiles
         public static string Validation_RequiredField => Get(nameof(Validation_RequiredField));
 
         public static string Validation_WrongDateFormat => Get(nameof(Validation_WrongDateFormat));
+
+        // Keys read as ERV.Key by MVC's model-binding messages (Startup).
+
+        public static string Validation_InvalidValue => Get(nameof(Validation_InvalidValue));
 
         // Keys read directly as ERV.Key in AddValidationErrors.
 

@@ -7,6 +7,8 @@ using Abp.Authorization.Roles;
 using Abp.Domain.Entities;
 using Abp.Domain.Services;
 using Abp.IdentityFramework;
+using Abp.Localization;
+using Abp.UI;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
@@ -15,7 +17,8 @@ namespace Abp.Authorization.Users
 {
     /// <summary>
     /// ASP.NET Core Identity's UserManager over AbpUserStore, plus: lookup by id that throws, role
-    /// assignment by name, duplicate user name / e-mail refusal and protection of the user "admin".
+    /// assignment by name, duplicate user name / e-mail refusal and protection of the user "admin"
+    /// (deleting or renaming it throws a UserFriendlyException).
     /// </summary>
     public class AbpUserManager<TRole, TUser> : UserManager<TUser>, IDomainService
         where TRole : AbpRole<TUser>
@@ -42,6 +45,11 @@ namespace Abp.Authorization.Users
 
         private IdentityErrorDescriber AbpErrors => ErrorDescriber as AbpIdentityErrorDescriber ?? DefaultAbpErrors;
 
+        /// <summary>The application's localization source, which holds the refusals' texts.</summary>
+        protected string LocalizationSourceName { get; set; }
+
+        private string L(string name) => LocalizationHelper.GetString(LocalizationSourceName, name);
+
         /// <summary>The user with the given id; throws EntityNotFoundException when there is none.</summary>
         public virtual async Task<TUser> GetUserByIdAsync(long userId)
         {
@@ -67,10 +75,11 @@ namespace Abp.Authorization.Users
                 return result;
             }
 
+            // The message is the text by which the application's user service recognises the refusal.
             if (user.Id != 0 && user.UserName != AbpUser<TUser>.AdminUserName &&
                 await AbpStore.GetStoredUserNameAsync(user.Id) == AbpUser<TUser>.AdminUserName)
             {
-                return IdentityResult.Failed(new IdentityError { Code = "CanNotRenameAdminUser", Description = "Can not rename admin user." });
+                throw new UserFriendlyException("Can not rename admin user.", L("User_Validation_CanNotRenameAdminUser"));
             }
 
             return await base.UpdateAsync(user);
@@ -80,7 +89,7 @@ namespace Abp.Authorization.Users
         {
             if (user.UserName == AbpUser<TUser>.AdminUserName)
             {
-                return IdentityResult.Failed(new IdentityError { Code = "CanNotDeleteAdminUser", Description = "Can not delete admin user." });
+                throw new UserFriendlyException(L("User_Validation_CanNotDeleteAdminUser"));
             }
 
             return await base.DeleteAsync(user);
