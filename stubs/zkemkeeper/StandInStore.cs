@@ -59,7 +59,7 @@ namespace zkemkeeper
     }
 
     /// <summary>
-    /// Locates, loads and saves the per-terminal JSON files. Load/Save/Update take a per-file lock
+    /// Locates, loads and saves the per-terminal JSON files. Load/Update take a per-file lock
     /// (within this process), so tests may also use them to put records into a terminal safely.
     /// </summary>
     public static class StandInStore
@@ -129,14 +129,6 @@ namespace zkemkeeper
             lock (LockOf(file))
             {
                 return Read(file);
-            }
-        }
-
-        public static void Save(string file, StandInState state)
-        {
-            lock (LockOf(file))
-            {
-                Write(file, state);
             }
         }
 

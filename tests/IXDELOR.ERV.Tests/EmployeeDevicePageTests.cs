@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Abp.Domain.Repositories;
+using IXDELOR.ERV.ApplicationSettings;
 using IXDELOR.ERV.Devices;
 using IXDELOR.ERV.Devices.Dtos;
 using IXDELOR.ERV.Employees;
@@ -171,9 +172,9 @@ namespace IXDELOR.ERV.Tests
             var client = await _site.SignedInClient();
             Assert.Equal(6, Regex.Matches(await client.GetPage("/Devices/New"), "DeviceModelAttendanceStatusId\" value").Count);
 
-            // The licence allows no device: the form comes back with its message and what was typed.
+            // The licence's limit refuses the device: the form comes back with its message and what was typed.
             var refused = await Read(await client.PostForm("/Devices/New", "/Devices/New", DeviceForm("Ulaz", port, 1)));
-            Assert.Contains("Dosegnut je najveći dopušteni broj uređaja (0).", refused);
+            Assert.Contains($"Dosegnut je najveći dopušteni broj uređaja ({Limit("MaxDeviceCount")}).", refused);
             Assert.Contains("value=\"Ulaz\"", refused);
 
             var deviceId = AddDevice(port);
@@ -242,14 +243,15 @@ namespace IXDELOR.ERV.Tests
             Assert.Contains("value=\"Novi Radnik\"", taken);
             Assert.Contains("value=\"hrvatsko\"", taken);
 
-            // Up to the licence's 10 employees; one more is refused on the form.
-            for (var number = 650 + _site.AsAdmin(() => Employees.GetEmployees(new GetEmployeesInput()).Count); number < 660; number++)
+            // Up to the licence's limit of employees; one more is refused on the form.
+            var max = Limit("MaxEmployeeCount");
+            for (var number = 650 + _site.AsAdmin(() => Employees.GetEmployees(new GetEmployeesInput()).Count); number < 650 + max; number++)
             {
                 AddEmployee(number, "Radnik " + number);
             }
-            var limit = await Read(await client.PostForm("/Employees/New", "/Employees/New", EmployeeForm(609, "Jedanaesti Radnik")));
-            Assert.Contains("Dosegnut je najveći dopušteni broj zaposlenika (10).", limit);
-            Assert.Contains("value=\"Jedanaesti Radnik\"", limit);
+            var limit = await Read(await client.PostForm("/Employees/New", "/Employees/New", EmployeeForm(609, "Radnik Previše")));
+            Assert.Contains($"Dosegnut je najveći dopušteni broj zaposlenika ({max}).", limit);
+            Assert.Contains("value=\"Radnik Previše\"", limit);
         }
 
         /// <summary>
@@ -291,6 +293,14 @@ namespace IXDELOR.ERV.Tests
                 form[key] = value;
             }
             return form;
+        }
+
+        /// <summary>
+        /// The licence's limit as the program itself reads it, as the features page shows it.
+        /// </summary>
+        private int Limit(string feature)
+        {
+            return int.Parse(_site.Resolve<IApplicationSettingsService>().GetFeatures().Single(f => f.Name == feature).Value);
         }
 
         private int AddEmployee(int number, string name)

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Abp.Domain.Repositories;
 using Abp.Threading.BackgroundWorkers;
 using Abp.Threading.Timers;
+using Abp.UI;
 using IXDELOR.ERV.Devices;
 using IXDELOR.ERV.Devices.Workers;
 using IXDELOR.ERV.Employees;
@@ -74,6 +75,20 @@ namespace IXDELOR.ERV.Tests
             {
                 TestData.DeleteEmployees(_site, 701);
             }
+        }
+
+        [Fact]
+        public void A_second_record_of_an_employee_at_the_same_time_is_refused()
+        {
+            var employeeId = TestData.AddEmployee(_site, 541, "Marko Marić");
+            var records = _site.Resolve<IRecordAppService>();
+            var input = new CreateUpdateRecordInput { EmployeeId = employeeId, AttendanceStatusId = 1, CreationTime = new DateTime(2026, 11, 3, 8, 0, 0) };
+
+            _site.AsAdmin(() => records.Create(input));
+            var refused = Assert.Throws<UserFriendlyException>(() => _site.AsAdmin(() => records.Create(input)));
+            Assert.Equal("Zapis za tog zaposlenika u to vrijeme već postoji.", refused.Details);
+
+            TestData.DeleteEmployees(_site, 541);
         }
 
         [Fact]

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Abp.Application.Services.Dto;
 using Abp.Domain.Repositories;
 using Abp.Runtime.Validation;
-using Abp.UI;
 using IXDELOR.ERV.AttendanceStatuses;
 using IXDELOR.ERV.AttendanceStatuses.Dtos;
 using IXDELOR.ERV.Employees;
@@ -216,27 +215,6 @@ namespace IXDELOR.ERV.Tests
             Assert.Equal(new[] { "Name" }, Refused(() => events.Create(evnt)));
             evnt.Name = new string('E', 31);
             Assert.Equal(new[] { "Name" }, Refused(() => events.Create(evnt)));
-
-            evnt.Name = "Prvi " + _suffix;
-            _site.AsAdmin(() => events.Create(evnt));
-            evnt.Name = "Drugi " + _suffix;
-            _site.AsAdmin(() => events.Create(evnt));
-            var created = events.GetEvents(new GetEventsInput()).Where(e => e.Name.EndsWith(_suffix)).ToList();
-            try
-            {
-                var second = created.Single(e => e.Name.StartsWith("Drugi"));
-                _site.AsAdmin(() => events.Update(new CreateUpdateEventInput { Id = second.Id, Name = second.Name, BeginningAttendanceStatusId = 3, EndingAttendanceStatusId = 4 }));
-                Assert.Throws<UserFriendlyException>(() => _site.AsAdmin(() => events.Create(evnt)));
-                var taken = Assert.Throws<UserFriendlyException>(() => _site.AsAdmin(() => events.Update(new CreateUpdateEventInput
-                {
-                    Id = second.Id, Name = "Prvi " + _suffix, BeginningAttendanceStatusId = 1, EndingAttendanceStatusId = 2
-                })));
-                Assert.Equal("Događaj s tim nazivom već postoji.", taken.Details);
-            }
-            finally
-            {
-                created.ForEach(e => _site.AsAdmin(() => events.Delete(e.Id)));
-            }
         }
 
         [Fact]

@@ -13,8 +13,8 @@ using Newtonsoft.Json.Linq;
 namespace IXDELOR.ERV.Tests
 {
     /// <summary>
-    /// Data the tests start from. The licence allows no device, so a terminal is stored straight
-    /// into the table, and its in/out modes are then mapped through the device service.
+    /// Data the tests start from. The licence's limit refuses new devices, so a terminal is stored
+    /// straight into the table, and its in/out modes are then mapped through the device service.
     /// </summary>
     public static class TestData
     {

@@ -8,7 +8,6 @@ using Abp.Domain.Repositories;
 using Abp.IdentityFramework;
 using IXDELOR.ERV.Authorization;
 using IXDELOR.ERV.Authorization.Roles;
-using IXDELOR.ERV.Authorization.Users;
 using IXDELOR.ERV.Roles.Dto;
 using Microsoft.AspNetCore.Identity;
 
@@ -18,13 +17,11 @@ namespace IXDELOR.ERV.Roles
     public class RoleAppService : AsyncCrudAppService<Role, RoleDto, int, PagedResultRequestDto, CreateRoleDto, RoleDto>, IRoleAppService
     {
         private readonly RoleManager _roleManager;
-        private readonly UserManager _userManager;
 
-        public RoleAppService(IRepository<Role> repository, RoleManager roleManager, UserManager userManager)
+        public RoleAppService(IRepository<Role> repository, RoleManager roleManager)
             : base(repository)
         {
             _roleManager = roleManager;
-            _userManager = userManager;
             LocalizationSourceName = ERVConsts.LocalizationSourceName;
         }
 

@@ -1,7 +1,6 @@
 // Stands in for the unserved package Abp.EntityFrameworkCore (written from the project's needs).
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using Abp.Configuration.Startup;
 using Microsoft.EntityFrameworkCore;
 
@@ -13,15 +12,11 @@ namespace Abp.EntityFrameworkCore.Configuration
     {
         public string ConnectionString { get; internal set; }
 
-        /// <summary>Optional connection to reuse; null unless a caller supplies one.</summary>
-        public DbConnection ExistingConnection { get; internal set; }
-
         public DbContextOptionsBuilder<TDbContext> DbContextOptions { get; }
 
-        public AbpDbContextConfiguration(string connectionString, DbConnection existingConnection)
+        public AbpDbContextConfiguration(string connectionString)
         {
             ConnectionString = connectionString;
-            ExistingConnection = existingConnection;
             DbContextOptions = new DbContextOptionsBuilder<TDbContext>();
         }
     }
@@ -33,7 +28,7 @@ namespace Abp.EntityFrameworkCore.Configuration
             where TDbContext : DbContext;
 
         /// <summary>Runs the action registered for TDbContext on a fresh options builder.</summary>
-        DbContextOptions<TDbContext> BuildDbContextOptions<TDbContext>(string connectionString, DbConnection existingConnection = null)
+        DbContextOptions<TDbContext> BuildDbContextOptions<TDbContext>(string connectionString)
             where TDbContext : DbContext;
     }
 
@@ -47,7 +42,7 @@ namespace Abp.EntityFrameworkCore.Configuration
             _actions[typeof(TDbContext)] = action ?? throw new ArgumentNullException(nameof(action));
         }
 
-        public DbContextOptions<TDbContext> BuildDbContextOptions<TDbContext>(string connectionString, DbConnection existingConnection = null)
+        public DbContextOptions<TDbContext> BuildDbContextOptions<TDbContext>(string connectionString)
             where TDbContext : DbContext
         {
             if (!_actions.TryGetValue(typeof(TDbContext), out var action))
@@ -57,7 +52,7 @@ namespace Abp.EntityFrameworkCore.Configuration
                     typeof(TDbContext).Name + ">(...) in a module's PreInitialize.");
             }
 
-            var configuration = new AbpDbContextConfiguration<TDbContext>(connectionString, existingConnection);
+            var configuration = new AbpDbContextConfiguration<TDbContext>(connectionString);
             ((Action<AbpDbContextConfiguration<TDbContext>>)action)(configuration);
             return configuration.DbContextOptions.Options;
         }

@@ -46,11 +46,6 @@ namespace Abp.EntityFrameworkCore.Repositories
             return query;
         }
 
-        public override Task<IQueryable<TEntity>> GetAllIncludingAsync(params Expression<Func<TEntity, object>>[] propertySelectors)
-        {
-            return Task.FromResult(GetAllIncluding(propertySelectors));
-        }
-
         public override TEntity Insert(TEntity entity)
         {
             return Table.Add(entity).Entity;
@@ -62,17 +57,6 @@ namespace Abp.EntityFrameworkCore.Repositories
             if (entity.IsTransient())
             {
                 Context.SaveChanges();
-            }
-
-            return entity.Id;
-        }
-
-        public override async Task<TPrimaryKey> InsertAndGetIdAsync(TEntity entity)
-        {
-            entity = await InsertAsync(entity);
-            if (entity.IsTransient())
-            {
-                await Context.SaveChangesAsync();
             }
 
             return entity.Id;

@@ -11,13 +11,12 @@ namespace Abp.Application.Features
 {
     public interface IAbpZeroFeatureValueStore : IFeatureValueStore
     {
-        Task<string> GetEditionValueOrNullAsync(int editionId, string featureName);
     }
 
     /// <summary>
-    /// A feature's value for a tenant: the tenant's row, else the row of the tenant's edition, else null, so
-    /// that FeatureChecker falls back to the feature's default. Rows are read on every call (no cache), as
-    /// the application changes them straight through the repository.
+    /// A feature's value for a tenant: the tenant's row, else null, so that FeatureChecker falls back to the
+    /// feature's default. Rows are read on every call (no cache), as the application changes them straight
+    /// through the repository.
     /// </summary>
     public class AbpFeatureValueStore<TTenant, TUser> : IAbpZeroFeatureValueStore, ITransientDependency
         where TTenant : AbpTenant<TUser>
@@ -33,59 +32,25 @@ namespace Abp.Application.Features
         {
             CacheManager = cacheManager;
             TenantFeatureRepository = tenantFeatureRepository;
-            TenantRepository = tenantRepository;
-            EditionFeatureRepository = editionFeatureRepository;
             FeatureManager = featureManager;
             UnitOfWorkManager = unitOfWorkManager;
         }
 
         protected ICacheManager CacheManager { get; }
         protected IRepository<TenantFeatureSetting, long> TenantFeatureRepository { get; }
-        protected IRepository<TTenant> TenantRepository { get; }
-        protected IRepository<EditionFeatureSetting, long> EditionFeatureRepository { get; }
         protected IFeatureManager FeatureManager { get; }
         protected IUnitOfWorkManager UnitOfWorkManager { get; }
 
         public virtual Task<string> GetValueOrNullAsync(int tenantId, Feature feature)
         {
             return UnitOfWorkManager.WithUnitOfWorkAsync(async () =>
-            {
-                var row = await TenantFeatureRepository.FirstOrDefaultAsync(f => f.TenantId == tenantId && f.Name == feature.Name);
-                if (row != null)
-                {
-                    return row.Value;
-                }
-
-                var tenant = await TenantRepository.FirstOrDefaultAsync(tenantId);
-                return tenant?.EditionId == null ? null : await GetEditionValueOrNullAsync(tenant.EditionId.Value, feature.Name);
-            });
+                (await TenantFeatureRepository.FirstOrDefaultAsync(f => f.TenantId == tenantId && f.Name == feature.Name))?.Value);
         }
 
         public virtual string GetValueOrNull(int tenantId, Feature feature)
         {
             return UnitOfWorkManager.WithUnitOfWork(() =>
-            {
-                var row = TenantFeatureRepository.FirstOrDefault(f => f.TenantId == tenantId && f.Name == feature.Name);
-                if (row != null)
-                {
-                    return row.Value;
-                }
-
-                var tenant = TenantRepository.FirstOrDefault(tenantId);
-                if (tenant?.EditionId == null)
-                {
-                    return null;
-                }
-
-                var editionId = tenant.EditionId.Value;
-                return EditionFeatureRepository.FirstOrDefault(f => f.EditionId == editionId && f.Name == feature.Name)?.Value;
-            });
-        }
-
-        public virtual Task<string> GetEditionValueOrNullAsync(int editionId, string featureName)
-        {
-            return UnitOfWorkManager.WithUnitOfWorkAsync(async () =>
-                (await EditionFeatureRepository.FirstOrDefaultAsync(f => f.EditionId == editionId && f.Name == featureName))?.Value);
+                TenantFeatureRepository.FirstOrDefault(f => f.TenantId == tenantId && f.Name == feature.Name)?.Value);
         }
     }
 }

@@ -44,17 +44,6 @@ namespace Abp.MultiTenancy
             return await FindByIdAsync(id) ?? throw new EntityNotFoundException(typeof(TTenant), id);
         }
 
-        public virtual Task<TTenant> FindByTenancyNameAsync(string tenancyName)
-        {
-            return TenantRepository.FirstOrDefaultAsync(t => t.TenancyName == tenancyName);
-        }
-
-        public virtual async Task CreateAsync(TTenant tenant)
-        {
-            await ValidateTenancyNameAsync(tenant);
-            await TenantRepository.InsertAsync(tenant);
-        }
-
         public virtual async Task UpdateAsync(TTenant tenant)
         {
             await ValidateTenancyNameAsync(tenant);

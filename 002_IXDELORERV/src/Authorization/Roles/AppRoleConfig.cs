@@ -1,5 +1,4 @@
 using Abp.Authorization.Roles;
-using Abp.MultiTenancy;
 using Abp.Zero.Configuration;
 
 namespace IXDELOR.ERV.Authorization.Roles
@@ -10,10 +9,10 @@ namespace IXDELOR.ERV.Authorization.Roles
         public static void Configure(IRoleManagementConfig roleManagementConfig)
         {
             roleManagementConfig.StaticRoles.Add(
-                new StaticRoleDefinition(StaticRoleNames.Host.Admin, MultiTenancySides.Host, grantAllPermissionsByDefault: true));
+                new StaticRoleDefinition(StaticRoleNames.Host.Admin, grantAllPermissionsByDefault: true));
 
             roleManagementConfig.StaticRoles.Add(
-                new StaticRoleDefinition(StaticRoleNames.Tenants.Admin, MultiTenancySides.Tenant, grantAllPermissionsByDefault: true));
+                new StaticRoleDefinition(StaticRoleNames.Tenants.Admin, grantAllPermissionsByDefault: true));
         }
     }
 }

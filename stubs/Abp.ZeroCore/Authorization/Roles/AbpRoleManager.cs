@@ -43,11 +43,6 @@ namespace Abp.Authorization.Roles
             return await FindByIdAsync(roleId.ToString()) ?? throw new EntityNotFoundException(typeof(TRole), roleId);
         }
 
-        public virtual async Task<TRole> GetRoleByNameAsync(string roleName)
-        {
-            return await FindByNameAsync(roleName) ?? throw new AbpException("There is no role named " + roleName);
-        }
-
         public override async Task<IdentityResult> DeleteAsync(TRole role)
         {
             if (role.IsStatic)
@@ -75,11 +70,6 @@ namespace Abp.Authorization.Roles
             return row?.IsGranted ?? IsGrantedAllByDefault(role);
         }
 
-        public virtual Task<bool> IsGrantedAsync(TRole role, Permission permission)
-        {
-            return IsGrantedAsync(role, permission.Name);
-        }
-
         public virtual async Task<IReadOnlyList<Permission>> GetGrantedPermissionsAsync(TRole role)
         {
             var rows = await AbpStore.GetPermissionsAsync(role.Id);
@@ -101,16 +91,6 @@ namespace Abp.Authorization.Roles
                 p => p.Name,
                 p => granted.Contains(p.Name) ? true : byDefault ? false : (bool?)null);
             return AbpStore.SetPermissionsAsync(role, rows);
-        }
-
-        public virtual Task GrantPermissionAsync(TRole role, Permission permission)
-        {
-            return AbpStore.SetPermissionsAsync(role, new Dictionary<string, bool?> { [permission.Name] = true });
-        }
-
-        public virtual Task ProhibitPermissionAsync(TRole role, Permission permission)
-        {
-            return AbpStore.SetPermissionsAsync(role, new Dictionary<string, bool?> { [permission.Name] = IsGrantedAllByDefault(role) ? false : (bool?)null });
         }
     }
 }

@@ -1,7 +1,0 @@
-namespace IXDELOR.ERV.Configuration
-{
-    public static class AppSettingNames
-    {
-        public const string UiTheme = "App.UiTheme";
-    }
-}
