@@ -12,6 +12,7 @@ using IXDELOR.ERV.Devices.Dtos;
 using IXDELOR.ERV.Employees;
 using IXDELOR.ERV.Employees.Dtos;
 using IXDELOR.ERV.Enums;
+using IXDELOR.ERV.Faces;
 using IXDELOR.ERV.Fingerprints;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -126,6 +127,7 @@ namespace IXDELOR.ERV.Tests
                 Assert.Equal(new[] { "605", "606" }, terminal["Users"].Select(u => (string)u["EnrollNumber"]));
                 Assert.Equal(new[] { "4711", "" }, terminal["Users"].Select(u => (string)u["CardNumber"]));
                 ((JArray)terminal["Fingerprints"]).Add(JObject.FromObject(new { EnrollNumber = "605", FingerIndex = 6, Flag = 1, Template = "FINGER-605" }));
+                ((JArray)terminal["Faces"]).Add(JObject.FromObject(new { EnrollNumber = "605", FaceIndex = 50, Template = "FACE-605" }));
             });
 
             Assert.Contains("EmployeeDeleteOptions", await Read(await client.Http.PostAsync("/employees/selected/delete", Fields(("selectedEmployees[0].Id", first)))));
@@ -135,7 +137,7 @@ namespace IXDELOR.ERV.Tests
 
             response = await client.PostForm("/Employees/Download", "/Employees/Download", new Dictionary<string, string>
             {
-                ["DeviceId"] = deviceId.ToString(), ["DownloadOptions"] = "3"
+                ["DeviceId"] = deviceId.ToString(), ["DownloadOptions"] = "7"
             });
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
             var back = await Search(client, 605);
@@ -143,6 +145,7 @@ namespace IXDELOR.ERV.Tests
             Assert.Equal("4711", _site.AsAdmin(() => _site.Resolve<IRepository<Employee>>().Get((int)back["id"]).DeviceCardNumber));
             Assert.NotNull(await Search(client, 606));
             Assert.Equal("FINGER-605", _site.AsAdmin(() => _site.Resolve<IRepository<Fingerprint>>().Single(f => f.EmployeeId == (int)back["id"]).Template));
+            Assert.Equal("FACE-605", _site.AsAdmin(() => _site.Resolve<IRepository<Face>>().Single(f => f.EmployeeId == (int)back["id"]).Template));
         }
 
         [Fact]
