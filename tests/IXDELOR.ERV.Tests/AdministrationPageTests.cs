@@ -58,6 +58,7 @@ namespace IXDELOR.ERV.Tests
                 var refused = await user.Http.GetAsync("/Users");
                 Assert.StartsWith("/Account/AccessDenied", refused.Headers.Location.PathAndQuery);
                 Assert.Contains("Pristup odbijen", await user.GetPage(refused.Headers.Location.PathAndQuery));
+                Assert.StartsWith("/Account/AccessDenied", (await user.Http.GetAsync("/Account/Settings")).Headers.Location.PathAndQuery);
                 Assert.DoesNotContain("Search.UserId", await user.GetPage("/UserActions"));
 
                 var id = _site.AsAdmin(() => _site.Resolve<IRepository<User, long>>().Single(u => u.UserName == "korisnik901").Id);

@@ -82,13 +82,13 @@ namespace IXDELOR.ERV.Web.Controllers
             return View();
         }
 
-        [AbpMvcAuthorize]
+        [AbpMvcAuthorize("Pages.Users")]
         public IActionResult Settings()
         {
             return View(new SettingsViewModel { UpdatePassword = new UpdatePasswordInput() });
         }
 
-        [AbpMvcAuthorize]
+        [AbpMvcAuthorize("Pages.Users")]
         [HttpPost]
         public async Task<IActionResult> Settings(SettingsViewModel model)
         {
