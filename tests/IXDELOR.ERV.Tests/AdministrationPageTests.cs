@@ -41,7 +41,7 @@ namespace IXDELOR.ERV.Tests
             var other = AddDepartment("Odjel 902");
             var roleId = await AddRole("Skladistar901");
             TestData.AddEmployee(_site, 901, "Ivo Skladistar", own);
-            TestData.AddEmployee(_site, 902, "Eva Prodavac", other);
+            var otherEmployeeId = TestData.AddEmployee(_site, 902, "Eva Prodavac", other);
             try
             {
                 var admin = await _site.SignedInClient();
@@ -55,6 +55,12 @@ namespace IXDELOR.ERV.Tests
                 var search = await user.GetPage("/Employees/Search");
                 Assert.Contains("Ivo Skladistar", search);
                 Assert.DoesNotContain("Eva Prodavac", search);
+                Assert.Contains("Stranica nije pronađena", WebUtility.HtmlDecode(await user.GetPage($"/Employees/Edit/{otherEmployeeId}")));
+                var added = await user.PostForm("/Employees/New", "/Employees/New", new Dictionary<string, string>
+                {
+                    ["Employee.Number"] = "904", ["Employee.NameAndSurname"] = "Mia Nova", ["Employee.IsEmployed"] = "true", ["EmployeeBook.Oib"] = "12345678904"
+                });
+                Assert.Equal(HttpStatusCode.Redirect, added.StatusCode);
                 var refused = await user.Http.GetAsync("/Users");
                 Assert.StartsWith("/Account/AccessDenied", refused.Headers.Location.PathAndQuery);
                 Assert.Contains("Pristup odbijen", await user.GetPage(refused.Headers.Location.PathAndQuery));
@@ -74,6 +80,8 @@ namespace IXDELOR.ERV.Tests
                 var deleted = await admin.PostForm("/Users", $"/Users/Delete/{id}", new Dictionary<string, string>());
                 Assert.Equal(HttpStatusCode.Redirect, deleted.StatusCode);
                 Assert.DoesNotContain("korisnik901", await admin.GetPage("/Users"));
+                var today = DateTime.Now.ToString("yyyy-MM-dd");
+                Assert.Contains((await SearchUserActions(admin, id.ToString(), today, today))["data"], a => (string)a["details"] == "Dodan zaposlenik \"Mia Nova\"");
 
                 var adminRefused = await admin.PostForm("/Users", "/Users/Delete/1", new Dictionary<string, string>());
                 Assert.Equal("/Users", adminRefused.Headers.Location.OriginalString);
@@ -82,7 +90,7 @@ namespace IXDELOR.ERV.Tests
             }
             finally
             {
-                TestData.DeleteEmployees(_site, 901, 902);
+                TestData.DeleteEmployees(_site, 901, 902, 904);
                 await DeleteRole(roleId);
                 DeleteDepartments(own, other);
             }
@@ -205,6 +213,7 @@ namespace IXDELOR.ERV.Tests
                 Assert.Contains("Dodan zaposlenik \"Luka Lukić\"", details);
                 Assert.Contains("Ažuriran uređaj \"Ulaz 905\"", details);
                 Assert.Contains(found["data"], a => (string)a["action"] == "Dodavanje zaposlenika" && (string)a["user"] == "admin");
+                Assert.Equal(details.Count, (await SearchUserActions(admin, "1", today, today, "User"))["data"].Count());
 
                 Assert.Empty((await SearchUserActions(admin, "999999", today, today))["data"]);
                 var yesterday = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
@@ -294,11 +303,11 @@ namespace IXDELOR.ERV.Tests
             return fields;
         }
 
-        private static async Task<JObject> SearchUserActions(SiteClient client, string userId, string from, string to)
+        private static async Task<JObject> SearchUserActions(SiteClient client, string userId, string from, string to, string orderColumn = "Date")
         {
             var response = await client.PostForm("/UserActions", "/UserActions/Search", new Dictionary<string, string>
             {
-                ["Draw"] = "7", ["Start"] = "0", ["Length"] = "10", ["Search.PageNumber"] = "0", ["Search.PageLength"] = "10",
+                ["Draw"] = "7", ["Start"] = "0", ["Length"] = "10", ["Search.PageNumber"] = "0", ["Search.PageLength"] = "10", ["Search.OrderColumn"] = orderColumn,
                 ["Search.UserId"] = userId, ["Search.BeginningDate"] = from, ["Search.EndingDate"] = to
             });
             return (JObject)JObject.Parse(await response.Content.ReadAsStringAsync())["result"];

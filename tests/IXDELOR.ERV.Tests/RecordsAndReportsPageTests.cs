@@ -59,6 +59,7 @@ namespace IXDELOR.ERV.Tests
                 Assert.Empty(await Search(client, "Marta Filter", "2026-10-06"));
                 Assert.Empty(await Search(client, "Marta Filter", "", "2026-10-04"));
                 Assert.Empty(await Search(client, "Nitko Takav"));
+                Assert.Single(await Search(client, "Marta Filter", column: "actions"));
 
                 var id = (int)found["recordId"];
                 var edited = await client.PostForm($"/Records/Edit/{id}?redirect=true", $"/Records/Edit/{id}", new Dictionary<string, string>
@@ -192,6 +193,15 @@ namespace IXDELOR.ERV.Tests
                 });
                 Assert.Equal(0, _site.AsAdmin(() => _site.Resolve<IRepository<WorkingTimeReport>>().Count(w => w.EmployeeId == employeeId)));
                 Assert.Contains("<th>-</th>", await client.GetPage(page));
+
+                // A day from 14:00 to 02:00 runs past midnight: 8 hours by day and 4 by night.
+                await client.PostForm(page, "/Reports/WorkingTimeAutoFill", new Dictionary<string, string>
+                {
+                    ["AutoFill.EmployeeIds"] = employeeId.ToString(), ["AutoFill.BeginnningDate"] = "2026-10-01",
+                    ["AutoFill.EndingDate"] = "2026-10-01", ["AutoFill.StartOfWork"] = "14:00", ["AutoFill.EndOfWork"] = "02:00"
+                });
+                var night = _site.AsAdmin(() => _site.Resolve<IRepository<WorkingTimeReport>>().Single(w => w.EmployeeId == employeeId));
+                Assert.Equal((H(8), H(4)), (Ticks(night.DailyWork), Ticks(night.NightWork)));
             }
             finally
             {
@@ -236,6 +246,10 @@ namespace IXDELOR.ERV.Tests
             Assert.Equal((H(8), TimeSpan.Zero, H(16)), (earlyWithin.DailyWork, earlyWithin.DailyEarlyLeave, earlyWithin.EndOfWork));
             var earlyBeyond = Calculate(day, "08:00", "15:40");
             Assert.Equal((H(7 + 40 / 60.0), H(20 / 60.0), H(15 + 40 / 60.0)), (earlyBeyond.DailyWork, earlyBeyond.DailyEarlyLeave, earlyBeyond.EndOfWork));
+
+            // A break listed first does not hide the late arrival of the only working event.
+            var afterBreak = new DefinedShiftCalculator().Calculate(day, new List<EmployeeEventDto> { Event("12:00", "12:30", false), Event("08:15", "15:40") });
+            Assert.Equal((H(0.25), H(8.25), H(20 / 60.0)), (afterBreak.DailyLateArrival, afterBreak.StartOfWork, afterBreak.DailyEarlyLeave));
         }
 
         [Fact]
@@ -268,6 +282,20 @@ namespace IXDELOR.ERV.Tests
             day.OvertimeAfterShiftEndingTime = T(22);
             var overtime = Calculate(day, "14:00", "23:30");
             Assert.Equal((H(8), TimeSpan.Zero, H(1.5)), (overtime.DailyWork, overtime.NightWork, overtime.NightOvertimeWork));
+        }
+
+        [Fact]
+        public void Sliding_and_undefined_shifts_start_at_the_first_event_and_pass_over_open_ones_and_midnight()
+        {
+            var day = ShiftDay(8, 16);
+            var sliding = new SlidingShiftCalculator().Calculate(day, new List<EmployeeEventDto> { Event("08:00", "12:00"), Event("13:00", "16:00"), Event("16:30", null) });
+            Assert.Equal((H(8), H(16), H(7)), (sliding.StartOfWork, sliding.EndOfWork, sliding.DailyWork));
+
+            var undefined = new UndefinedShiftCalculator().Calculate(null, new List<EmployeeEventDto> { Event("08:00", "12:00"), Event("12:30", null), Event("13:00", "16:00") });
+            Assert.Equal((H(8), H(16), H(7)), (undefined.StartOfWork, undefined.EndOfWork, undefined.DailyWork));
+
+            var overnight = new UndefinedShiftCalculator().Calculate(null, new List<EmployeeEventDto> { Event("20:00", "02:00") });
+            Assert.Equal((H(2), H(4), H(6)), (overnight.DailyWork, overnight.NightWork, overnight.ActualWork));
         }
 
         [Fact]
@@ -304,6 +332,20 @@ namespace IXDELOR.ERV.Tests
             ShiftBeginningTime = T(beginning), ShiftEndingTime = T(ending), RegistrationStartTime = T(5), RegistrationEndTime = T(23.99)
         };
 
+        /// <summary>
+        /// An event of 4 November 2026; one ending before it begins ends on the next day.
+        /// </summary>
+        private static EmployeeEventDto Event(string beginning, string ending, bool isWork = true)
+        {
+            var beginningTime = DateTime.Parse("2026-11-04 " + beginning);
+            var endingTime = ending == null ? (DateTime?)null : DateTime.Parse("2026-11-04 " + ending);
+            return new EmployeeEventDto
+            {
+                BeginningRecordTime = beginningTime, EndingRecordTime = endingTime < beginningTime ? endingTime.Value.AddDays(1) : endingTime,
+                EventIsCalculatedInWorkingTime = isWork, IsCompleted = ending != null
+            };
+        }
+
         private static ShiftCalculation Calculate(ShiftDay day, string beginning, string ending)
         {
             return new DefinedShiftCalculator().Calculate(day, new List<EmployeeEventDto>
@@ -312,9 +354,9 @@ namespace IXDELOR.ERV.Tests
             });
         }
 
-        private static async Task<JArray> Search(SiteClient client, string employee, string from = "", string to = "")
+        private static async Task<JArray> Search(SiteClient client, string employee, string from = "", string to = "", string column = "recordDate")
         {
-            var reply = JObject.Parse(await client.GetPage("/Records/Search?draw=1&start=0&length=10&order[0][column]=0&order[0][dir]=asc&columns[0][data]=recordDate" +
+            var reply = JObject.Parse(await client.GetPage($"/Records/Search?draw=1&start=0&length=10&order[0][column]=0&order[0][dir]=asc&columns[0][data]={column}" +
                 $"&custom_employee={Uri.EscapeDataString(employee)}&custom_beginningDate={from}&custom_endingDate={to}"));
             return (JArray)reply["result"]["data"];
         }

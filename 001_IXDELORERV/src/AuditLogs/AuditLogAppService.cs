@@ -89,13 +89,15 @@ namespace IXDELOR.ERV.AuditLogs
 
             string orderPropertyName = string.Empty;
 
-            // Only ExecutionTime has a property name; any other column leaves the name empty.
+            // Only Date has a property of its own; the other columns are worded from the entry, so
+            // they are ordered by its ExecutionTime too.
             switch (input.OrderColumn)
             {
                 case UserActionSearchOrderColumn.Date:
                     orderPropertyName = nameof(AuditLog.ExecutionTime);
                     break;
                 default:
+                    orderPropertyName = nameof(AuditLog.ExecutionTime);
                     break;
             }
 
@@ -118,8 +120,8 @@ namespace IXDELOR.ERV.AuditLogs
                 .Take(input.PageLength)
                 .ToList();
 
-            // Every user is loaded once so each row's name lookup stays in memory; First throws if
-            // an entry's UserId has no matching user.
+            // Every user is loaded once so each row's name lookup stays in memory; an entry of a
+            // user deleted since has no name.
             List<User> users = _userRepository.GetAllList();
 
             var userActions = new List<UserActionDto>();
@@ -128,7 +130,7 @@ namespace IXDELOR.ERV.AuditLogs
                 var userAction = new UserActionDto
                 {
                     Date = log.ExecutionTime,
-                    User = users.First(u => u.Id == log.UserId.Value).UserName
+                    User = users.FirstOrDefault(u => u.Id == log.UserId.Value)?.UserName
                 };
 
                 // The service name decides how Action and Details are worded.

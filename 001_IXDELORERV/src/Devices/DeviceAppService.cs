@@ -194,11 +194,14 @@ namespace IXDELOR.ERV.Devices
                 deviceClient.Connect();
                 deviceInformation = deviceClient.GetDeviceInformation();
                 deviceInformation.LastModificationTime = DateTime.Now;
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
 
             var updatedDeviceInformation = ObjectMapper.Map<DeviceInformation>(deviceInformation);
@@ -228,11 +231,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 users = deviceClient.GetUsers();
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
 
             return users;
@@ -247,11 +253,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 fingerprints = deviceClient.GetFingerprints();
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
 
             return fingerprints;
@@ -266,11 +275,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 faces = deviceClient.GetFaces();
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
 
             return faces;
@@ -283,11 +295,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 deviceClient.UploadUsers(input.Users);
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
         }
 
@@ -298,11 +313,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 deviceClient.UploadFingerprints(input.Fingerprints);
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
         }
 
@@ -313,11 +331,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 deviceClient.UploadFaces(input.Faces);
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
         }
 
@@ -328,11 +349,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 deviceClient.DeleteUsers(input.UserNumbers);;
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
         }
 
@@ -345,11 +369,14 @@ namespace IXDELOR.ERV.Devices
             {
                 deviceClient.Connect();
                 records = deviceClient.DownloadRecords();
-                deviceClient.Disconnect();
             }
             catch (DeviceConnectionException)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_DeviceConnectionError"));
+            }
+            finally
+            {
+                deviceClient.Disconnect();
             }
 
 

@@ -1,5 +1,6 @@
 using Abp.Application.Services.Dto;
 using Abp.Authorization;
+using Abp.Domain.Entities;
 using Abp.Domain.Repositories;
 using Abp.UI;
 using IXDELOR.ERV.Devices;
@@ -99,6 +100,7 @@ namespace IXDELOR.ERV.Employees
         public EmployeeDto GetEmployee(int id)
         {
             var employee = _employeeRepository.Get(id);
+            CheckDepartment(employee);
             return ObjectMapper.Map<EmployeeDto>(employee);
         }
 
@@ -142,6 +144,7 @@ namespace IXDELOR.ERV.Employees
         {
             var employeeId = input.CreateUpdateEmployeeInput.Id;
             var employee = _employeeRepository.Get(employeeId);
+            CheckDepartment(employee);
             var employeeBook = _employeeBookRepository.FirstOrDefault(e => e.EmployeeId == employeeId);
 
             var employeeToUpdate = ObjectMapper.Map(input.CreateUpdateEmployeeInput, employee);
@@ -166,6 +169,7 @@ namespace IXDELOR.ERV.Employees
             var employees = _employeeRepository.GetAllList(e => input.EmployeeIds.Any(i => i == e.Id));
             foreach (var employee in employees)
             {
+                CheckDepartment(employee);
                 ObjectMapper.Map(input, employee);
                 _employeeRepository.Update(employee);
             }
@@ -174,6 +178,7 @@ namespace IXDELOR.ERV.Employees
         public void Delete(int id)
         {
             var employee = _employeeRepository.Get(id);
+            CheckDepartment(employee);
             _employeeRepository.Delete(employee);
         }
 
@@ -246,6 +251,22 @@ namespace IXDELOR.ERV.Employees
             if (checkEmployee)
             {
                 throw new UserFriendlyException(L("Error"), L("Validation_EmployeeNumberExists"));
+            }
+        }
+
+        /// <summary>
+        /// A user limited to departments reaches only the employees of those departments, as the
+        /// lists show them; any other employee is not found.
+        /// </summary>
+        private void CheckDepartment(Employee employee)
+        {
+            if (!IsGranted("Pages.Users"))
+            {
+                var userRoleDepartments = _userRoleDepartmentRepository.GetAllList(u => u.UserId == AbpSession.UserId);
+                if (userRoleDepartments?.Count > 0 && !userRoleDepartments.Any(u => u.DepartmentId == employee.DepartmentId))
+                {
+                    throw new EntityNotFoundException(typeof(Employee), employee.Id);
+                }
             }
         }
 
@@ -512,6 +533,7 @@ namespace IXDELOR.ERV.Employees
             entity.NameAndSurname = user.Name;
             entity.DevicePassword = user.Password;
             entity.DeviceCardNumber = user.CardNumber;
+            entity.IsDeviceAdministrator = user.IsDeviceAdministrator;
             return entity;
         }
     }

@@ -75,7 +75,8 @@ namespace IXDELOR.ERV.Records
                 IsManual = r.IsManual
             });
 
-            if (!string.IsNullOrEmpty(input.OrderField))
+            // A field that is no column of the grid leaves the rows unordered.
+            if (!string.IsNullOrEmpty(input.OrderField) && typeof(SearchRecordsDto).GetProperty(input.OrderField) != null)
             {
                 // Ordering by reflection cannot be translated to SQL, so the rows are sorted in
                 // memory.

@@ -2,6 +2,7 @@ using IXDELOR.ERV.Authorization;
 using IXDELOR.ERV.Holidays;
 using IXDELOR.ERV.Reports.Dtos;
 using Abp.Authorization;
+using Abp.Domain.Entities;
 using Abp.Domain.Repositories;
 using IXDELOR.ERV.Employees;
 using IXDELOR.ERV.Employees.Dtos;
@@ -234,7 +235,8 @@ namespace IXDELOR.ERV.Reports
         {
             var workingTimeReports = new List<WorkingTimeReportDto>();
 
-            var employee = _employeeRepository.GetAllIncluding(e => e.Company).FirstOrDefault(e => e.Id == input.EmployeeId);
+            var employee = _employeeRepository.GetAllIncluding(e => e.Company).FirstOrDefault(e => e.Id == input.EmployeeId)
+                ?? throw new EntityNotFoundException(typeof(Employee), input.EmployeeId);
 
             var monthBeginning = input.Date.SetToMonthBeginning();
             var monthEnding = input.Date.SetToMonthEnding();

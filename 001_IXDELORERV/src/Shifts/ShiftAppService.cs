@@ -206,10 +206,10 @@ namespace IXDELOR.ERV.Shifts
                     var employeeEventsByDate = events.Where(e =>
                     e.EmployeeId == employee.Id &&
                     e.Date.Date == date.Date &&
-                    e.IsCompleted).OrderBy(e => e.Date).ToList();
+                    e.IsCompleted).OrderBy(e => e.BeginningRecordTime).ToList();
 
                     // check if the employee has automatic shift assignment.
-                    if (employee.AutomaticShiftAssignment && employeeEventsByDate.Count > 0)
+                    if (employee.AutomaticShiftAssignment && employeeEventsByDate.Any(e => e.BeginningRecordTime.HasValue))
                     {
                         // Times are compared as fractional hours of the day, so 08:30 becomes 8.5.
                         // The date part is dropped, so a start just before midnight and a clock-in
@@ -235,7 +235,7 @@ namespace IXDELOR.ERV.Shifts
                     // check if the employee has shift group.
                     if (resolvedShiftDay == null)
                     {
-                        if (employee.ShiftGroupId.HasValue && employeeEventsByDate.Count > 0)
+                        if (employee.ShiftGroupId.HasValue && employeeEventsByDate.Any(e => e.BeginningRecordTime.HasValue))
                         {
                             var employeeShiftGroup = shiftGroups.FirstOrDefault(s => s.Id == employee.ShiftGroupId.GetValueOrDefault());
                             if (employeeShiftGroup != null)

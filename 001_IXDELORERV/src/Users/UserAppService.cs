@@ -63,7 +63,9 @@ namespace IXDELOR.ERV.Users
             }
             catch (UserFriendlyException ex)
             {
-                throw new UserFriendlyException(L("Error"), L(GetExceptionTranslationKey(ex)));
+                // A reason without a translation of its own is shown as it came.
+                var translationKey = GetExceptionTranslationKey(ex);
+                throw new UserFriendlyException(L("Error"), string.IsNullOrEmpty(translationKey) ? ex.Message : L(translationKey));
             }
 
             if (input.RoleNames != null)
@@ -102,7 +104,9 @@ namespace IXDELOR.ERV.Users
             }
             catch (UserFriendlyException ex)
             {
-                throw new UserFriendlyException(L("Error"), L(GetExceptionTranslationKey(ex)));
+                // A reason without a translation of its own is shown as it came.
+                var translationKey = GetExceptionTranslationKey(ex);
+                throw new UserFriendlyException(L("Error"), string.IsNullOrEmpty(translationKey) ? ex.Message : L(translationKey));
             }
 
             if (input.RoleNames != null)

@@ -16,12 +16,17 @@ namespace IXDELOR.ERV.Shifts
         public static TimeSpan NightShiftEnd { get { return new TimeSpan(06, 00, 00); } }
 
         /// <summary>
-        /// Part of start to end inside 06:00-22:00. Example: 05:00-08:00 gives 2h; 20:00-23:00
-        /// gives 2h.
+        /// Part of start to end inside 06:00-22:00; when start is after end, the span crosses
+        /// midnight. Example: 05:00-08:00 gives 2h; 20:00-23:00 gives 2h; 14:00-02:00 gives 8h.
         /// </summary>
         public static TimeSpan CalculateDayShiftTime(TimeSpan start, TimeSpan end)
         {
             var dayShiftTime = new TimeSpan();
+
+            if (start > end)
+            {
+                return CalculateDayShiftTime(start, TimeSpan.FromDays(1)) + CalculateDayShiftTime(TimeSpan.Zero, end);
+            }
 
             if (start < DayShiftStart && end > DayShiftStart)
             {

@@ -159,7 +159,7 @@ namespace IXDELOR.ERV.Web.Controllers
         {
             var departments = _departmentAppService.GetDepartments(new GetDepartmentsInput());
             // Blocks on .Result because this method is synchronous.
-            var roles = _roleAppService.GetAllAsync(new PagedResultRequestDto()).Result.Items.ToList();
+            var roles = _roleAppService.GetAllAsync(new PagedResultRequestDto { MaxResultCount = int.MaxValue }).Result.Items.ToList();
             
             model.RoleCheckboxItems = new List<RoleCheckboxItem>();
 

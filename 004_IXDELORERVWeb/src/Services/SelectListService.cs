@@ -241,10 +241,8 @@ namespace IXDELOR.ERV.Web.Services
 
         public List<RoleDto> GetRoles()
         {
-            // Calls an async method and blocks on Result; it returns only the first page that a
-            // default PagedResultRequestDto asks for.
-            var roles = _roleAppService.GetAllAsync(new PagedResultRequestDto());
-            // Items of that first page only; more roles than the default page size are not listed.
+            // Calls an async method and blocks on Result; the one page asked for holds every role.
+            var roles = _roleAppService.GetAllAsync(new PagedResultRequestDto { MaxResultCount = int.MaxValue });
             return roles.Result.Items.ToList();
         }
 

@@ -8,8 +8,7 @@ namespace IXDELOR.ERV.Devices.Clients
 {
     /// <summary>
     /// Talks to a terminal through the zkemkeeper COM object. Each bulk operation disables the
-    /// terminal, works, then re-enables it. An exception in between skips Enable, so the terminal
-    /// stays disabled.
+    /// terminal, works, then re-enables it, also when an exception ends the work.
     /// </summary>
     public class ZkemDeviceClient : DeviceClientBase
     {
@@ -231,11 +230,13 @@ namespace IXDELOR.ERV.Devices.Clients
             GetSerialNumber(Device.Number, out lpszProductCode);
             deviceInformationDto.SerialNumber = lpszProductCode;
 
-            // GetFirmwareVersion and GetSDKVersion take the string by ref, so the serial number
-            // string is passed in before being replaced.
+            // GetFirmwareVersion and GetSDKVersion take the string by ref, so it is emptied first;
+            // a failed read leaves no serial number in its field.
+            lpszProductCode = string.Empty;
             GetFirmwareVersion(Device.Number, ref lpszProductCode);
             deviceInformationDto.FirmwareVersion = lpszProductCode;
 
+            lpszProductCode = string.Empty;
             GetSDKVersion(ref lpszProductCode);
             deviceInformationDto.SdkVersion = lpszProductCode;
 
@@ -281,31 +282,37 @@ namespace IXDELOR.ERV.Devices.Clients
             // The terminal is disabled for the whole read so no one can change users
             // mid-enumeration. Enable at the end must stay paired with this.
             Disable();
-
-            // Loads every user into the SDK's buffer. SSR_GetAllUserInfo then returns them one by
-            // one until it returns false. Skipping this yields an empty list.
-            ReadAllUserID(Device.Number);
-            while (SSR_GetAllUserInfo(Device.Number, out var dwEnrollNumber, out var Name, out var Password,
-                       out var Privilege, out var Enabled))
+            try
             {
-                // Throws on an enroll number that is not a plain integer or is beyond Int32. The
-                // exception ends the read with the terminal still disabled.
-                var number = Convert.ToInt32(dwEnrollNumber);
-
-                // Reads the card of the user just returned by SSR_GetAllUserInfo, so it must stay
-                // inside the loop after that call.
-                GetStrCardNumber(out string cardNumber);
-
-                userList.Add(new DeviceUserDto
+                // Loads every user into the SDK's buffer. SSR_GetAllUserInfo then returns them one by
+                // one until it returns false. Skipping this yields an empty list.
+                ReadAllUserID(Device.Number);
+                while (SSR_GetAllUserInfo(Device.Number, out var dwEnrollNumber, out var Name, out var Password,
+                           out var Privilege, out var Enabled))
                 {
-                    Number = number,
-                    Name = Name,
-                    Password = Password,
-                    CardNumber = cardNumber == "0" ? "" : cardNumber
-                });
-            }
+                    // Throws on an enroll number that is not a plain integer or is beyond Int32. The
+                    // exception ends the read, and the terminal is enabled again.
+                    var number = Convert.ToInt32(dwEnrollNumber);
 
-            Enable();
+                    // Reads the card of the user just returned by SSR_GetAllUserInfo, so it must stay
+                    // inside the loop after that call.
+                    GetStrCardNumber(out string cardNumber);
+
+                    userList.Add(new DeviceUserDto
+                    {
+                        Number = number,
+                        Name = Name,
+                        Password = Password,
+                        CardNumber = cardNumber == "0" ? "" : cardNumber,
+                        // Administrators are uploaded with privilege 3.
+                        IsDeviceAdministrator = Privilege == 3
+                    });
+                }
+            }
+            finally
+            {
+                Enable();
+            }
 
             return userList;
         }
@@ -315,32 +322,36 @@ namespace IXDELOR.ERV.Devices.Clients
             var success = true;
 
             Disable();
-
-            foreach (DeviceUserDto user in users)
+            try
             {
-                string dwEnrollNumber = user.Number.ToString();
-                string Name = user.Name;
-                string Password = user.Password;
-                string CardNumber = user.CardNumber;
-                // Administrators are written with privilege 3 and everyone else with 0. Every
-                // uploaded user is enabled.
-                int Privilege = user.IsDeviceAdministrator ? 3 : 0;
-                bool Enabled = true;
-
-                // The card set by SetStrCardNumber goes to the user that the next SSR_SetUserInfo
-                // writes, so it is set first; success is cleared when the user is not written.
-                SetStrCardNumber(CardNumber);
-                if (!SSR_SetUserInfo(Device.Number, dwEnrollNumber, Name, Password, Privilege, Enabled))
+                foreach (DeviceUserDto user in users)
                 {
-                    success = false;
+                    string dwEnrollNumber = user.Number.ToString();
+                    string Name = user.Name;
+                    string Password = user.Password;
+                    string CardNumber = user.CardNumber;
+                    // Administrators are written with privilege 3 and everyone else with 0. Every
+                    // uploaded user is enabled.
+                    int Privilege = user.IsDeviceAdministrator ? 3 : 0;
+                    bool Enabled = true;
+
+                    // The card set by SetStrCardNumber goes to the user that the next SSR_SetUserInfo
+                    // writes, so it is set first; success is cleared when the user is not written.
+                    SetStrCardNumber(CardNumber);
+                    if (!SSR_SetUserInfo(Device.Number, dwEnrollNumber, Name, Password, Privilege, Enabled))
+                    {
+                        success = false;
+                    }
                 }
+
+                // Writes made while disabled are applied by RefreshData, which must come before
+                // Enable.
+                RefreshData(Device.Number);
             }
-
-            // Writes made while disabled are applied by RefreshData, which must come before
-            // Enable.
-            RefreshData(Device.Number);
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return success;
         }
@@ -350,24 +361,28 @@ namespace IXDELOR.ERV.Devices.Clients
             var success = true;
 
             Disable();
-
-            // A failed delete does not stop the loop. The remaining users are still attempted and
-            // the result is false.
-            foreach (var userNumber in userNumbers)
+            try
             {
-                var dwEnrollNumber = userNumber.ToString();
-                // Every delete passes backup number 12.
-                var dwBackupNumber = 12;
-
-                if (!SSR_DeleteEnrollData(Device.Number, dwEnrollNumber, dwBackupNumber))
+                // A failed delete does not stop the loop. The remaining users are still attempted and
+                // the result is false.
+                foreach (var userNumber in userNumbers)
                 {
-                    success = false;
+                    var dwEnrollNumber = userNumber.ToString();
+                    // Every delete passes backup number 12.
+                    var dwBackupNumber = 12;
+
+                    if (!SSR_DeleteEnrollData(Device.Number, dwEnrollNumber, dwBackupNumber))
+                    {
+                        success = false;
+                    }
                 }
+
+                RefreshData(Device.Number);
             }
-
-            RefreshData(Device.Number);
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return success;
         }
@@ -378,35 +393,39 @@ namespace IXDELOR.ERV.Devices.Clients
                 new List<DeviceFingerprintDto>();
 
             Disable();
-
-            // Both the user list and the templates must be loaded before the loop. GetUserTmpExStr
-            // reads from the template buffer filled by ReadAllTemplate.
-            ReadAllUserID(Device.Number);
-            ReadAllTemplate(Device.Number);
-
-            while (SSR_GetAllUserInfo(Device.Number, out var dwEnrollNumber, out var Name, out var Password,
-                       out var Privilege, out var Enabled))
+            try
             {
-                // Tries finger indexes 0 to 9 for every user. An index with no template returns
-                // false and is skipped, so a user may yield from zero to ten entries.
-                for (var fingerprintNumber = 0; fingerprintNumber < 10; fingerprintNumber++)
+                // Both the user list and the templates must be loaded before the loop. GetUserTmpExStr
+                // reads from the template buffer filled by ReadAllTemplate.
+                ReadAllUserID(Device.Number);
+                ReadAllTemplate(Device.Number);
+
+                while (SSR_GetAllUserInfo(Device.Number, out var dwEnrollNumber, out var Name, out var Password,
+                           out var Privilege, out var Enabled))
                 {
-                    if (GetUserTmpExStr(Device.Number, dwEnrollNumber, fingerprintNumber, out int flag,
-                            out string sTmpData, out int tmpLength))
+                    // Tries finger indexes 0 to 9 for every user. An index with no template returns
+                    // false and is skipped, so a user may yield from zero to ten entries.
+                    for (var fingerprintNumber = 0; fingerprintNumber < 10; fingerprintNumber++)
                     {
-                        fingerprints.Add(new DeviceFingerprintDto
+                        if (GetUserTmpExStr(Device.Number, dwEnrollNumber, fingerprintNumber, out int flag,
+                                out string sTmpData, out int tmpLength))
                         {
-                            UserNumber = Convert.ToInt32(dwEnrollNumber),
-                            UserName = Name,
-                            FingerprintNumber = fingerprintNumber,
-                            Template = sTmpData,
-                            DeviceModel = Device.DeviceModel
-                        });
+                            fingerprints.Add(new DeviceFingerprintDto
+                            {
+                                UserNumber = Convert.ToInt32(dwEnrollNumber),
+                                UserName = Name,
+                                FingerprintNumber = fingerprintNumber,
+                                Template = sTmpData,
+                                DeviceModel = Device.DeviceModel
+                            });
+                        }
                     }
                 }
             }
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return fingerprints;
         }
@@ -416,24 +435,28 @@ namespace IXDELOR.ERV.Devices.Clients
             var success = true;
 
             Disable();
-
-            foreach (DeviceFingerprintDto fingerprint in fingerprints)
+            try
             {
-                string dwEnrollNumber = fingerprint.UserNumber.ToString();
-                int dwFingerIndex = fingerprint.FingerprintNumber;
-                string TmpData = fingerprint.Template;
-                // Every template is uploaded with flag 1, whatever it was read with.
-                int Flag = 1;
-
-                if (!SetUserTmpExStr(Device.Number, dwEnrollNumber, dwFingerIndex, Flag, TmpData))
+                foreach (DeviceFingerprintDto fingerprint in fingerprints)
                 {
-                    success = false;
+                    string dwEnrollNumber = fingerprint.UserNumber.ToString();
+                    int dwFingerIndex = fingerprint.FingerprintNumber;
+                    string TmpData = fingerprint.Template;
+                    // Every template is uploaded with flag 1, whatever it was read with.
+                    int Flag = 1;
+
+                    if (!SetUserTmpExStr(Device.Number, dwEnrollNumber, dwFingerIndex, Flag, TmpData))
+                    {
+                        success = false;
+                    }
                 }
+
+                RefreshData(Device.Number);
             }
-
-            RefreshData(Device.Number);
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return success;
         }
@@ -450,25 +473,29 @@ namespace IXDELOR.ERV.Devices.Clients
             var templateLength = 0;
 
             Disable();
-
-            ReadAllUserID(Device.Number);
-            while (SSR_GetAllUserInfo(Device.Number, out var dwEnrollNumber, out var Name, out var Password,
-                       out var Privilege, out var Enabled))
+            try
             {
-                if (GetUserFaceStr(Device.Number, dwEnrollNumber, faceNumber, ref template, ref templateLength))
+                ReadAllUserID(Device.Number);
+                while (SSR_GetAllUserInfo(Device.Number, out var dwEnrollNumber, out var Name, out var Password,
+                           out var Privilege, out var Enabled))
                 {
-                    faceList.Add(new DeviceFaceDto
+                    if (GetUserFaceStr(Device.Number, dwEnrollNumber, faceNumber, ref template, ref templateLength))
                     {
-                        UserNumber = Convert.ToInt32(dwEnrollNumber),
-                        UserName = Name,
-                        FaceNumber = faceNumber,
-                        Template = template,
-                        DeviceModel = Device.DeviceModel
-                    });
+                        faceList.Add(new DeviceFaceDto
+                        {
+                            UserNumber = Convert.ToInt32(dwEnrollNumber),
+                            UserName = Name,
+                            FaceNumber = faceNumber,
+                            Template = template,
+                            DeviceModel = Device.DeviceModel
+                        });
+                    }
                 }
             }
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return faceList;
         }
@@ -478,25 +505,29 @@ namespace IXDELOR.ERV.Devices.Clients
             var success = true;
 
             Disable();
-
-            foreach (DeviceFaceDto face in faces)
+            try
             {
-                string dwEnrollNumber = face.UserNumber.ToString();
-                int dwFaceIndex = face.FaceNumber;
-                string TmpData = face.Template;
-                // The length sent is the string's character count. A null Template throws here,
-                // before any later face is uploaded, and leaves the terminal disabled.
-                int TmpLength = face.Template.Length;
-
-                if (!SetUserFaceStr(Device.Number, dwEnrollNumber, dwFaceIndex, TmpData, TmpLength))
+                foreach (DeviceFaceDto face in faces)
                 {
-                    success = false;
+                    string dwEnrollNumber = face.UserNumber.ToString();
+                    int dwFaceIndex = face.FaceNumber;
+                    string TmpData = face.Template;
+                    // The length sent is the string's character count. A null Template throws here,
+                    // before any later face is uploaded, and the terminal is enabled again.
+                    int TmpLength = face.Template.Length;
+
+                    if (!SetUserFaceStr(Device.Number, dwEnrollNumber, dwFaceIndex, TmpData, TmpLength))
+                    {
+                        success = false;
+                    }
                 }
+
+                RefreshData(Device.Number);
             }
-
-            RefreshData(Device.Number);
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return success;
         }
@@ -506,31 +537,35 @@ namespace IXDELOR.ERV.Devices.Clients
             var records = new List<DeviceRecordDto>();
 
             Disable();
-
-            // If the log read fails, the result is an empty list, the same as a terminal with no
-            // records.
-            if (ReadGeneralLogData(Device.Number))
+            try
             {
-                // The work code is passed by ref and shared across iterations. Each record copies
-                // whatever the last call left in it.
-                var workingPassword = 0;
-
-                while (SSR_GetGeneralLogData(Device.Number, out var dwEnrollNumber, out int dwVerifyMode,
-                           out int dwInOutMode, out int dwYear, out int dwMonth, out int dwDay, out int dwHour,
-                           out int dwMinute, out int dwSecond, ref workingPassword))
+                // If the log read fails, the result is an empty list, the same as a terminal with no
+                // records.
+                if (ReadGeneralLogData(Device.Number))
                 {
-                    records.Add(new DeviceRecordDto
+                    // The work code is passed by ref and shared across iterations. Each record copies
+                    // whatever the last call left in it.
+                    var workingPassword = 0;
+
+                    while (SSR_GetGeneralLogData(Device.Number, out var dwEnrollNumber, out int dwVerifyMode,
+                               out int dwInOutMode, out int dwYear, out int dwMonth, out int dwDay, out int dwHour,
+                               out int dwMinute, out int dwSecond, ref workingPassword))
                     {
-                        UserNumber = Convert.ToInt32(dwEnrollNumber),
-                        SignInMethod = dwVerifyMode,
-                        AttendanceStatus = dwInOutMode,
-                        WorkingPassword = workingPassword,
-                        Date = new DateTime(dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond)
-                    });
+                        records.Add(new DeviceRecordDto
+                        {
+                            UserNumber = Convert.ToInt32(dwEnrollNumber),
+                            SignInMethod = dwVerifyMode,
+                            AttendanceStatus = dwInOutMode,
+                            WorkingPassword = workingPassword,
+                            Date = new DateTime(dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond)
+                        });
+                    }
                 }
             }
-
-            Enable();
+            finally
+            {
+                Enable();
+            }
 
             return records;
         }

@@ -22,12 +22,15 @@ namespace IXDELOR.ERV.Events.Dtos
         public string Name { get; set; }
 
         /// <summary>
-        /// Required on a non-nullable int never fails, since a missing value arrives as 0.
+        /// Required on a non-nullable int never fails, since a missing value arrives as 0; the
+        /// range refuses that 0.
         /// </summary>
         [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
+        [Range(1, int.MaxValue, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
         public int BeginningAttendanceStatusId { get; set; }
 
         [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
+        [Range(1, int.MaxValue, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = nameof(Localization.SourceFiles.ERV.Validation_RequiredField))]
         public int EndingAttendanceStatusId { get; set; }
 
         public bool IsMain { get; set; }

@@ -11,6 +11,7 @@ namespace IXDELOR.ERV.Reports.Dtos
         public DateTime Date { get; set; }
 
         [Required(ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
+        [Range(1, int.MaxValue, ErrorMessageResourceType = typeof(Localization.SourceFiles.ERV), ErrorMessageResourceName = "Validation_RequiredField")]
         public int EmployeeId { get; set; }
     }
 }

@@ -95,8 +95,8 @@ namespace IXDELOR.ERV.Reports.Generators
         /// </summary>
         public Stream GenerateFile(FileType fileType, List<WorkingTimeReportDto> reports, Employee employee)
         {
-            var resource = Assembly.GetAssembly(typeof(WorkingTimeReport)).GetManifestResourceStream("IXDELOR.ERV.Reports.Templates.working_time.xlsx");
-            var excelPackage = new ExcelPackage(resource);
+            using var resource = Assembly.GetAssembly(typeof(WorkingTimeReport)).GetManifestResourceStream("IXDELOR.ERV.Reports.Templates.working_time.xlsx");
+            using var excelPackage = new ExcelPackage(resource);
 
             // The sheet name must match the tab in the embedded template, or the indexer finds no
             // sheet.

@@ -32,7 +32,10 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
             // from the total working time.
             SetActualWork(result, employeeEvents);
 
-            foreach (var employeeEvent in validEvents.Where(d => d.EventIsCalculatedInWorkingTime))
+            // The first and last events are those counted in working time, the ones this loop
+            // visits.
+            var workingEvents = validEvents.Where(d => d.EventIsCalculatedInWorkingTime).ToList();
+            foreach (var employeeEvent in workingEvents)
             {
                 #region Step_1 Shift and Event Time Intervals
 
@@ -90,11 +93,11 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
 
                 #region Step_4 Normal attendance and late arrival
 
-                else if (employeeEvent == validEvents.First() && beginningTime.Ticks == shiftBeginningTime.Ticks)
+                else if (employeeEvent == workingEvents.First() && beginningTime.Ticks == shiftBeginningTime.Ticks)
                 {
                     result.StartOfWork = shiftBeginningTime;
                 }
-                else if (employeeEvent == validEvents.First() && beginningTime.TotalHours > shiftBeginningTime.TotalHours)
+                else if (employeeEvent == workingEvents.First() && beginningTime.TotalHours > shiftBeginningTime.TotalHours)
                 {
                     #region 4.1 Late arrival over the limit
 
@@ -128,9 +131,9 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
 
                 #region Step_5 Early leave and normal exit
 
-                // Early leave is judged only on the last valid event, so gaps between events are
+                // Early leave is judged only on the last working event, so gaps between events are
                 // never counted as early leave.
-                if (employeeEvent == validEvents.Last() && endingTime.TotalHours < shiftEndingTime.TotalHours)
+                if (employeeEvent == workingEvents.Last() && endingTime.TotalHours < shiftEndingTime.TotalHours)
                 {
                     #region 5.1 Earling leavinge within the limit
 
@@ -157,7 +160,7 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
 
                     #endregion
                 }
-                else if (employeeEvent == validEvents.Last() && endingTime.Ticks == shiftEndingTime.Ticks)
+                else if (employeeEvent == workingEvents.Last() && endingTime.Ticks == shiftEndingTime.Ticks)
                 {
                     result.EndOfWork = shiftEndingTime;
                 }
@@ -231,10 +234,10 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
                 return false;
             }
             //Event beginning and ending time should be inbetween registartaion start and registration end time
-            if (employeeEvent.BeginningRecordTime.Value.TimeOfDay >= shiftDay.RegistrationStartTime.Value.TimeOfDay
-                && employeeEvent.BeginningRecordTime.Value.TimeOfDay <= shiftDay.ShiftEndingTime.Value.TimeOfDay
-                && employeeEvent.EndingRecordTime.Value.TimeOfDay >= shiftDay.ShiftBeginningTime.Value.TimeOfDay
-                && employeeEvent.EndingRecordTime.Value.TimeOfDay <= shiftDay.RegistrationEndTime.Value.TimeOfDay)
+            if (employeeEvent.BeginningRecordTime?.TimeOfDay >= shiftDay.RegistrationStartTime.Value.TimeOfDay
+                && employeeEvent.BeginningRecordTime?.TimeOfDay <= shiftDay.ShiftEndingTime.Value.TimeOfDay
+                && employeeEvent.EndingRecordTime?.TimeOfDay >= shiftDay.ShiftBeginningTime.Value.TimeOfDay
+                && employeeEvent.EndingRecordTime?.TimeOfDay <= shiftDay.RegistrationEndTime.Value.TimeOfDay)
             {
                 return true;
             }

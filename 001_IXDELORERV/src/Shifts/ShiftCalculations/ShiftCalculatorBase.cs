@@ -30,7 +30,7 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
                 {
                     if (employeeEvent.EndingRecordTime != null)
                     {
-                        result.ActualWork += employeeEvent.EndingRecordTime.Value.TimeOfDay - employeeEvent.BeginningRecordTime.Value.TimeOfDay;
+                        result.ActualWork += employeeEvent.EndingRecordTime.Value - employeeEvent.BeginningRecordTime.Value;
                     }
                 }
             }
@@ -38,11 +38,11 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
 
         /// <summary>
         /// Adds the interval to day work and the rest to night work. Example: 20:00 to 23:00 gives
-        /// 2 hours of day and 1 hour of night.
+        /// 2 hours of day and 1 hour of night; 20:00 to 02:00 runs past midnight and gives 2 and 4.
         /// </summary>
         protected void IncreaseWorkingTime(ShiftCalculation result, TimeSpan beginningTime, TimeSpan endingTime)
         {
-            var totalTime = endingTime - beginningTime;
+            var totalTime = endingTime >= beginningTime ? endingTime - beginningTime : endingTime - beginningTime + TimeSpan.FromDays(1);
 
             var dailyTime = GetDailyTimeInPeriod(beginningTime, endingTime);
             result.DailyWork += dailyTime;
@@ -121,6 +121,13 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
         protected TimeSpan GetDailyTimeInPeriod(TimeSpan beginning, TimeSpan ending)
         {
             var daily = new TimeSpan();
+
+            // An interval ending before it begins runs past midnight; its parts before and after
+            // midnight are taken apart.
+            if (ending < beginning)
+            {
+                return GetDailyTimeInPeriod(beginning, TimeSpan.FromDays(1)) + GetDailyTimeInPeriod(TimeSpan.Zero, ending);
+            }
 
             // An interval starting before 06:00 is capped at 22:00 when it runs past night start.
             // Example: 05:00 to 23:00 gives 16 hours.

@@ -37,9 +37,12 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
                 #region Step_3 Incrase daily and nightly work time
 
                 IncreaseWorkingTime(result, beginningTime, endingTime);
-                // Overwritten on each event, so start and end end up being those of the last valid
-                // event.
-                result.StartOfWork = beginningTime;
+                // Start is that of the first valid event; end is overwritten on each event, so it
+                // is that of the last.
+                if (employeeEvent == validEvents.First(d => d.EventIsCalculatedInWorkingTime))
+                {
+                    result.StartOfWork = beginningTime;
+                }
                 result.EndOfWork = endingTime;
 
                 #endregion
@@ -72,8 +75,8 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
 
             // Only the event's beginning and ending are checked against the window; the shift
             // times are ignored.
-            if (employeeEvent.BeginningRecordTime.Value.TimeOfDay >= shiftDay.RegistrationStartTime.Value.TimeOfDay
-                && employeeEvent.EndingRecordTime.Value.TimeOfDay <= shiftDay.RegistrationEndTime.Value.TimeOfDay)
+            if (employeeEvent.BeginningRecordTime?.TimeOfDay >= shiftDay.RegistrationStartTime.Value.TimeOfDay
+                && employeeEvent.EndingRecordTime?.TimeOfDay <= shiftDay.RegistrationEndTime.Value.TimeOfDay)
             {
                 return true;
             }

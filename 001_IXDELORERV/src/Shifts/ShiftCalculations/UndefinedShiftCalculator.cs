@@ -30,9 +30,9 @@ namespace IXDELOR.ERV.Shifts.ShiftCalculations
 
             SetActualWork(result, employeeEvents);
 
-            // All events are used; the shift day is never consulted, which is why IsEventValid
-            // always accepts.
-            foreach (var employeeEvent in employeeEvents.Where(d => d.EventIsCalculatedInWorkingTime))
+            // All events with both record times are used; the shift day is never consulted, which
+            // is why IsEventValid always accepts.
+            foreach (var employeeEvent in employeeEvents.Where(d => d.EventIsCalculatedInWorkingTime && d.BeginningRecordTime.HasValue && d.EndingRecordTime.HasValue))
             {
                 #region Step_2 Incrase working time interva
 
