@@ -94,8 +94,6 @@ namespace IXDELOR.ERV.AuditLogs
             switch (input.OrderColumn)
             {
                 case UserActionSearchOrderColumn.Date:
-                    orderPropertyName = nameof(AuditLog.ExecutionTime);
-                    break;
                 default:
                     orderPropertyName = nameof(AuditLog.ExecutionTime);
                     break;
